@@ -388,7 +388,7 @@ public class S_Controlador_GUI_BuidDinos : MonoBehaviour {
 		// screen pixels.
 		GUI.matrix = Matrix4x4.TRS (S_Controlador_BuildDinos.aspectCorrect, Quaternion.identity, new Vector3 (S_Controlador_BuildDinos.ratioScale, S_Controlador_BuildDinos.ratioScale, 1));
 		
-		if (manager.game_state == Estado_De_Jogo_BuildDinos.Loading) {
+		if (manager.game_state == Estado_De_Jogo_BuildDinos.Loading_Start) {
 
 			GUI.DrawTexture(loading_menu_back2_Rect.rect,splash_back2);
 			GUI.DrawTexture(loading_menu_back1_Rect.rect,splash_back1);

@@ -358,7 +358,7 @@ public class s_controlador_gui : MonoBehaviour
 		
 		
 		//Desenha splash screens
-		if(this.manager.game_state == Estado_De_Jogo.Logos){
+		if(this.manager.game_state == Estado_De_Jogo.Loading_Start){
 			GUI.DrawTexture(this.splash_back_Rect.rect,this.splash_back);
 			GUI.DrawTexture(this.splash_icon_Rect.rect,this.splash_icon);
 			GUI.DrawTexture(this.splash_logo_Rect.rect,this.img_valtabex_logo);

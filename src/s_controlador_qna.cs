@@ -455,7 +455,7 @@ public class s_controlador_qna : MonoBehaviour
 
     public IEnumerator SwitchState(Estado_de_Jogo_QnA novo_estado, object param)
     {
-        if (novo_estado == Estado_de_Jogo_QnA.Start)
+        if (novo_estado == Estado_de_Jogo_QnA.Loading_Start)
         {
             game_state = Estado_de_Jogo_QnA.Loading_Start;
         }
@@ -474,7 +474,7 @@ public class s_controlador_qna : MonoBehaviour
 
         if (novo_estado == Estado_de_Jogo_QnA.Difficulty)
         {
-            if (game_state != Estado_de_Jogo_QnA.Start)
+            if (game_state != Estado_de_Jogo_QnA.Loading_Start)
             {
                 audio_manager.Play_Main_Menu_Music();
             }

@@ -394,7 +394,7 @@ public class s_controlador_qna_gui : MonoBehaviour
 		// that changes GUI.matrix must put this matrix back.
 		GUI.matrix = Matrix4x4.TRS(s_controlador_qna.aspectCorrect, Quaternion.identity, new Vector3(s_controlador_qna.ratioScale, s_controlador_qna.ratioScale, 1));
 		
-		if(manager.game_state == Estado_de_Jogo_QnA.Loading_Menu)
+		if(manager.game_state == Estado_de_Jogo_QnA.Loading_Start)
 		{
 			GUI.DrawTexture(loading_menu_back_Rect.rect, splash_back);
 			GUI.DrawTexture(loading_menu_icon_Rect.rect, splash_icon);

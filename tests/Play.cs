@@ -1,0 +1,27 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the game as the example does and feeds it the example's commands.</summary>
+static class Play
+{
+    public static string NewPrefs() => Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+
+    public static void Start(string scene, string prefs = null, string language = "en_GB")
+    {
+        Environment.SetEnvironmentVariable("LANGUAGE", language);
+        Host.Boot(prefs ?? NewPrefs());
+        Host.Execute("scene " + scene);
+    }
+
+    public static string Run(params string[] commands) => string.Concat(commands.Select(Host.Execute));
+
+    public static string Screen() => Host.Execute("screen");
+
+    /// <summary>The screen's line that draws a texture, or null.</summary>
+    public static string Drawn(string texture) => Screen().Split('\n').FirstOrDefault(l => l.Contains("texture " + texture));
+}
