@@ -104,12 +104,12 @@ public class s_controlador_qna : MonoBehaviour
     public int base_time_points = 0;
 
     #region Server
-    private string URL_GET_QUIZ = "http://www.quizserver.example/quiz/get_quiz_questions.php";
-    private string URL_GET_QUIZ_SCORE_VARIABLES = "http://www.quizserver.example/quiz/get_quiz_score_variables.php";
+    public string URL_GET_QUIZ = "http://www.quizserver.example/quiz/get_quiz_questions.php";
+    public string URL_GET_QUIZ_SCORE_VARIABLES = "http://www.quizserver.example/quiz/get_quiz_score_variables.php";
 
-    private string URL_SET_SCORE = "http://www.quizserver.example/quiz/set_quiz_score.php";
-    private string URL_SET_USERNAME = "http://www.quizserver.example/quiz/set_quiz_user.php";
-    private string URL_GET_SCORES = "http://www.quizserver.example/quiz/get_quiz_scores.php";
+    public string URL_SET_SCORE = "http://www.quizserver.example/quiz/set_quiz_score.php";
+    public string URL_SET_USERNAME = "http://www.quizserver.example/quiz/set_quiz_user.php";
+    public string URL_GET_SCORES = "http://www.quizserver.example/quiz/get_quiz_scores.php";
 
     public string username = string.Empty;
     public string email = string.Empty;

@@ -42,7 +42,8 @@ public class s_loading_screen : MonoBehaviour {
 			barra_progresso.actualizar_barra(w.progress*100.0f);
 			yield return 0;
 			} while(w.progress < 1.0f);
-		
+		// The loop above stops before showing the final progress, so it is sent once more.
+		barra_progresso.actualizar_barra(w.progress*100.0f);
 		
 	}
 		

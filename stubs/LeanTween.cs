@@ -47,7 +47,7 @@ public class LTDescr
     internal int loops = 1;
     internal LeanTweenType ease = LeanTweenType.linear;
     internal GameObject owner;
-    internal Action onComplete;
+    internal Action onComplete, finish;
 
     public LTDescr setEase(LeanTweenType type) { ease = type; return this; }
     public LTDescr setDelay(float seconds) { delay = seconds; return this; }
@@ -88,7 +88,7 @@ public class LTDescr
         set(from + (to - from) * Ease(ease, t));
         if (t < 1) return true;
         if (loops > 0) loops--;
-        if (loops == 0) { onComplete?.Invoke(); return false; }
+        if (loops == 0) { finish?.Invoke(); onComplete?.Invoke(); return false; }
         passed = 0;
         if (pingPong) (from, to) = (to, from);
         else set(from);
@@ -135,7 +135,13 @@ public class LeanTween : MonoBehaviour
     public static LTDescr alpha(LTRect r, float to, float time) => Add(() => new Vector3(r.alpha, 0, 0), v => r.alpha = v.x, new Vector3(to, 0, 0), time);
     public static LTDescr move(LTRect r, Vector2 to, float time) => Add(() => new Vector3(r.x, r.y, 0), v => { r.x = v.x; r.y = v.y; }, to, time);
     public static LTDescr scale(LTRect r, Vector2 to, float time) => Add(() => new Vector3(r.width, r.height, 0), v => { r.width = v.x; r.height = v.y; }, to, time);
-    public static LTDescr rotate(LTRect r, float to, float time) => Add(() => new Vector3(r.rotation, 0, 0), v => r.rotation = v.x, new Vector3(to, 0, 0), time);
+    /// <summary>At its end the angle is taken modulo 360, so the next turn starts again from it.</summary>
+    public static LTDescr rotate(LTRect r, float to, float time)
+    {
+        var d = Add(() => new Vector3(r.rotation, 0, 0), v => r.rotation = v.x, new Vector3(to, 0, 0), time);
+        d.finish = () => r.rotation %= 360;
+        return d;
+    }
 
     public static LTDescr value(GameObject owner, Action<Vector3> callback, Vector3 from, Vector3 to, float time)
     {

@@ -263,6 +263,7 @@ namespace UnityEngine
             var source = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<object, object>();
             var copy = CopyTree(source.transform, null, map);
+            copy.name = source.name + "(Clone)";
             foreach (var pair in map.Where(p => p.Key is Component && !(p.Key is Transform)))
                 foreach (var f in AllFields(pair.Key.GetType()))
                 {

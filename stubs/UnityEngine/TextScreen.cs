@@ -1,5 +1,5 @@
 // Stand-in for Unity's renderer: a text screen that lists what the last frame drew, in screen
-// pixels with the origin at the top left: each GUI draw, each visible sprite or renderer (nearest
+// pixels with the origin at the top left: each GUI draw (deepest first), each visible sprite or renderer (nearest
 // last), and the music and sounds playing.
 using System;
 using System.Globalization;
@@ -17,7 +17,7 @@ namespace UnityEngine
         {
             var sb = new StringBuilder();
             sb.AppendLine($"== frame {Engine.FrameCount}, {F(Time.time)} s, scene {Engine.LoadedLevel} {Engine.LoadedLevelName}, {Screen.width}x{Screen.height}");
-            foreach (var d in GUI.LastFrame)
+            foreach (var d in GUI.LastFrame.OrderByDescending(d => d.Depth))
             {
                 sb.Append($"gui {d.Kind} {R(d.Screen)} alpha {F(d.Alpha)}");
                 if (d.Texture != null) sb.Append(" texture " + d.Texture);
