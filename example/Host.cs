@@ -40,7 +40,7 @@ public static class Host
             case "wait": Frames((int)Math.Round(F(a[1]) / Engine.Step)); break;
             case "click":
                 Pointer(F(a[1]), F(a[2])); Input.PressMouse(); Frames(1);
-                Input.ReleaseMouse(); Frames(1);
+                Input.ReleaseMouse(); Frames(2);
                 break;
             case "drag":
                 Pointer(F(a[1]), F(a[2])); Input.PressMouse(); Frames(1);

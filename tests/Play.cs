@@ -23,5 +23,14 @@ static class Play
     public static string Screen() => Host.Execute("screen");
 
     /// <summary>The screen's line that draws a texture, or null.</summary>
-    public static string Drawn(string texture) => Screen().Split('\n').FirstOrDefault(l => l.Contains("texture " + texture));
+    public static string Drawn(string texture) => Screen().Split('\n').FirstOrDefault(l => l.Contains("texture " + texture + " ") || l.EndsWith("texture " + texture));
+
+    /// <summary>The alpha a texture is drawn with.</summary>
+    public static float Alpha(string texture)
+    {
+        var line = Drawn(texture);
+        Assert.True(line != null, texture + " is not drawn");
+        var words = line.Split(' ');
+        return float.Parse(words[System.Array.IndexOf(words, "alpha") + 1], System.Globalization.CultureInfo.InvariantCulture);
+    }
 }
