@@ -626,7 +626,7 @@ public class s_controlador_gui : MonoBehaviour
 				if(Application.internetReachability.Equals(NetworkReachability.ReachableViaLocalAreaNetwork) && countAds<4){
 					this.adShowing = true;
 					AdBuddizBinding.ShowAd();
-					this.waitForAd(3f);
+					StartCoroutine(this.waitForAd(3f));
 				}
 				else{
 					this.adShowing = false;

@@ -702,7 +702,7 @@ public class s_controlador_qna_gui : MonoBehaviour
 					{
 						adShowing = true;
 						AdBuddizBinding.ShowAd();
-						waitForAd(3);
+						StartCoroutine(waitForAd(3));
 					}
 					else
 					{

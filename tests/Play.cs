@@ -20,6 +20,24 @@ static class Play
 
     public static string Run(params string[] commands) => string.Concat(commands.Select(Host.Execute));
 
+    /// <summary>Runs commands and returns what the game printed meanwhile.</summary>
+    public static string Printed(params string[] commands)
+    {
+        var saved = Console.Out;
+        var text = new StringWriter();
+        Console.SetOut(text);
+        try { Run(commands); }
+        finally { Console.SetOut(saved); }
+        return text.ToString();
+    }
+
+    /// <summary>The command that clicks a world point.</summary>
+    public static string ClickAt(Vector3 world)
+    {
+        var p = Camera.main.WorldToScreenPoint(world);
+        return FormattableString.Invariant($"click {p.x:0} {UnityEngine.Screen.height - p.y:0}");
+    }
+
     public static string Screen() => Host.Execute("screen");
 
     /// <summary>The screen's line that draws a texture, or null.</summary>

@@ -46,9 +46,11 @@ namespace UnityEngine
         /// <summary>What the last complete frame drew.</summary>
         public static List<GUIDraw> LastFrame { get; private set; } = new List<GUIDraw>();
         private static Rect? focused;
+        /// <summary>A click is used by the first control that takes it, as Unity's event is.</summary>
+        private static bool clickUsed;
 
         internal static void Reset() { current = new List<GUIDraw>(); LastFrame = current; focused = null; }
-        internal static void BeginFrame() { LastFrame = current = new List<GUIDraw>(); }
+        internal static void BeginFrame() { LastFrame = current = new List<GUIDraw>(); clickUsed = false; }
 
         /// <summary>Each script's OnGUI starts from the identity matrix, white, enabled.</summary>
         internal static void Run(MonoBehaviour mb, Action onGUI)
@@ -78,7 +80,11 @@ namespace UnityEngine
             return r.Contains(p);
         }
 
-        private static bool Clicked(Rect r) => enabled && Input.GetMouseButtonUp(0) && Hits(r, Input.mousePosition) && Hits(r, Input.pressPosition);
+        private static bool Clicked(Rect r)
+        {
+            if (clickUsed || !enabled || !Input.GetMouseButtonUp(0) || !Hits(r, Input.mousePosition) || !Hits(r, Input.pressPosition)) return false;
+            return clickUsed = true;
+        }
 
         public static bool Button(Rect r, string text, GUIStyle style)
         {
