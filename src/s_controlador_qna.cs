@@ -160,7 +160,9 @@ public class s_controlador_qna : MonoBehaviour
         form.AddField("quiz", quiz_name);
         form.AddField("dificuldade", dificuldade);
         WWW w = new WWW(URL_GET_QUIZ_SCORE_VARIABLES, form);
+        gui_manager.showLoading = true;
         yield return w;
+        gui_manager.showLoading = false;
 
         if (string.IsNullOrEmpty(w.error))
         {
@@ -203,7 +205,9 @@ public class s_controlador_qna : MonoBehaviour
         form.AddField("username", username);
         form.AddField("email", email);
         WWW w = new WWW(URL_SET_USERNAME, form);
+        gui_manager.showLoading = true;
         yield return w;
+        gui_manager.showLoading = false;
 
         if (string.IsNullOrEmpty(w.error))
         {
@@ -418,7 +422,9 @@ public class s_controlador_qna : MonoBehaviour
         form.AddField("quiz", quiz_name);
         form.AddField("numero", numero);
         WWW w = new WWW(URL_GET_SCORES, form);
+        gui_manager.showLoading = true;
         yield return w;
+        gui_manager.showLoading = false;
 
         if (string.IsNullOrEmpty(w.error))
         {
@@ -505,6 +511,9 @@ public class s_controlador_qna : MonoBehaviour
                 play_clock = false;
                 AddTimeScore(gui_manager.counter_clock);
                 game_state = Estado_de_Jogo_QnA.End;
+                // A round played while logged in is recorded on the quiz server.
+                if (userID != -1)
+                    StartCoroutine(Save_Score(quiz_name, nivel.dificuldade.ToString()));
                 StartCoroutine(gui_manager.Animate_Victory());
 
 
@@ -569,7 +578,9 @@ public class s_controlador_qna : MonoBehaviour
         form.AddField("quiz", quiz_name);
         form.AddField("score", total_pontos);
         WWW w = new WWW(URL_SET_SCORE, form);
+        gui_manager.showLoading = true;
         yield return w;
+        gui_manager.showLoading = false;
 
 
         if (string.IsNullOrEmpty(w.error))
@@ -578,6 +589,7 @@ public class s_controlador_qna : MonoBehaviour
             if (w.text != "erro")
             {
                 yield return StartCoroutine(Get_Score_Values(quiz_name, dificuldade));
+                yield return StartCoroutine(Get_Highscores(quiz_name, 5));
             }
             else
             {

@@ -350,6 +350,23 @@ public class s_controlador_qna_gui : MonoBehaviour
 		LeanTween.alpha(loading_game_dif1_Rect, 0, 0.5f).setDelay(1.5f).setEase(LeanTweenType.easeInOutQuad);
 	}
 
+	/// <summary>
+	/// A player who has not logged in is warned first; the warning's OK loads level_to_load.
+	/// </summary>
+	private void Choose_Level(object param)
+	{
+		level_to_load = (Nivel_QnA)param;
+		if(manager.userID == -1)
+		{
+			Reset_Menu_Buttons();
+			showWarning = true;
+		}
+		else
+		{
+			Load_Game_Level(param);
+		}
+	}
+
 	private void Load_Game_Level(object param)
 	{
 		StartCoroutine(manager.SwitchState(Estado_de_Jogo_QnA.Loading_Playing, param));
@@ -462,7 +479,7 @@ public class s_controlador_qna_gui : MonoBehaviour
 					// Shrinking to 0.75 of the size while moving the corner by 0.125 of the size
 					// keeps the button centred. For a 256 button: 256*0.25/2 = 32 = 256*0.125. The
 					// level is loaded only when the move tween completes.
-					LeanTween.move(menu_bt1_Rect, new Vector2(menu_bt1_Rect.rect.x  + menu_bt1_Rect.rect.width * 0.125f, menu_bt1_Rect.rect.y + menu_bt1_Rect.rect.height * 0.125f), 0.25f).setEase(LeanTweenType.easeOutElastic).setOnComplete(Load_Game_Level, Nivel_QnA.C);
+					LeanTween.move(menu_bt1_Rect, new Vector2(menu_bt1_Rect.rect.x  + menu_bt1_Rect.rect.width * 0.125f, menu_bt1_Rect.rect.y + menu_bt1_Rect.rect.height * 0.125f), 0.25f).setEase(LeanTweenType.easeOutElastic).setOnComplete(Choose_Level, Nivel_QnA.C);
 				}
 			}
 
@@ -475,7 +492,7 @@ public class s_controlador_qna_gui : MonoBehaviour
 					bt_game_answer.normal.background = bt_answer_B;
 					buttonFlag = true;
 					LeanTween.scale(menu_bt2_Rect, new Vector2(menu_bt2_Rect.width, menu_bt2_Rect.height) * 0.75f, 0.25f).setEase(LeanTweenType.easeOutElastic);
-					LeanTween.move(menu_bt2_Rect, new Vector2(menu_bt2_Rect.rect.x  + menu_bt2_Rect.rect.width * 0.125f, menu_bt2_Rect.rect.y + menu_bt2_Rect.rect.height * 0.125f), 0.25f).setEase(LeanTweenType.easeOutElastic).setOnComplete(Load_Game_Level, Nivel_QnA.B);
+					LeanTween.move(menu_bt2_Rect, new Vector2(menu_bt2_Rect.rect.x  + menu_bt2_Rect.rect.width * 0.125f, menu_bt2_Rect.rect.y + menu_bt2_Rect.rect.height * 0.125f), 0.25f).setEase(LeanTweenType.easeOutElastic).setOnComplete(Choose_Level, Nivel_QnA.B);
 				}
 			}
 
@@ -488,7 +505,7 @@ public class s_controlador_qna_gui : MonoBehaviour
 					bt_game_answer.normal.background = bt_answer_A;
 					buttonFlag = true;
 					LeanTween.scale(menu_bt3_Rect, new Vector2(menu_bt3_Rect.width, menu_bt3_Rect.height) * 0.75f, 0.25f).setEase(LeanTweenType.easeOutElastic);
-					LeanTween.move(menu_bt3_Rect, new Vector2(menu_bt3_Rect.rect.x  + menu_bt3_Rect.rect.width * 0.125f, menu_bt3_Rect.rect.y + menu_bt3_Rect.rect.height * 0.125f), 0.25f).setEase(LeanTweenType.easeOutElastic).setOnComplete(Load_Game_Level, Nivel_QnA.A);
+					LeanTween.move(menu_bt3_Rect, new Vector2(menu_bt3_Rect.rect.x  + menu_bt3_Rect.rect.width * 0.125f, menu_bt3_Rect.rect.y + menu_bt3_Rect.rect.height * 0.125f), 0.25f).setEase(LeanTweenType.easeOutElastic).setOnComplete(Choose_Level, Nivel_QnA.A);
 				}
 			}
 
@@ -501,7 +518,7 @@ public class s_controlador_qna_gui : MonoBehaviour
 					bt_game_answer.normal.background = bt_answer_S;
 					buttonFlag = true;
 					LeanTween.scale(menu_bt4_Rect, new Vector2(menu_bt4_Rect.width, menu_bt4_Rect.height) * 0.75f, 0.25f).setEase(LeanTweenType.easeOutElastic);
-					LeanTween.move(menu_bt4_Rect, new Vector2(menu_bt4_Rect.rect.x  + menu_bt4_Rect.rect.width * 0.125f, menu_bt4_Rect.rect.y + menu_bt4_Rect.rect.height * 0.125f), 0.25f).setEase(LeanTweenType.easeOutElastic).setOnComplete(Load_Game_Level, Nivel_QnA.S);
+					LeanTween.move(menu_bt4_Rect, new Vector2(menu_bt4_Rect.rect.x  + menu_bt4_Rect.rect.width * 0.125f, menu_bt4_Rect.rect.y + menu_bt4_Rect.rect.height * 0.125f), 0.25f).setEase(LeanTweenType.easeOutElastic).setOnComplete(Choose_Level, Nivel_QnA.S);
 				}
 			}
 
@@ -514,7 +531,18 @@ public class s_controlador_qna_gui : MonoBehaviour
 				PlayerPrefs.SetInt("InGame", 1);
 				LeanTween.move(backRect, new Vector2(backRect.rect.x  + backRect.rect.width * 0.125f, backRect.rect.y + backRect.rect.height * 0.125f), 0.25f).setEase(LeanTweenType.easeOutElastic).setOnComplete(OnComplete_LoadLevel,"cena_menu_minijogos");
 			}
+			if(GUI.Button(buttonLoginRect.rect, string.Empty, bt_login))
+			{
+				manager.Play_Bt_Menu();
+				showLogin = true;
+			}
 			GUI.enabled = manager.username != string.Empty;
+			if(GUI.Button(buttonScoreRect.rect, string.Empty, bt_score))
+			{
+				manager.Play_Bt_Menu();
+				showScores = true;
+				StartCoroutine(manager.Get_Highscores(manager.quiz_name, 5));
+			}
 
 			if(showLogin || showScores || showWarning)
 			{
@@ -524,6 +552,12 @@ public class s_controlador_qna_gui : MonoBehaviour
 			{
 				GUI.enabled = true;
 			}
+
+			if(showLogin) ShowLogin();
+			if(showScores) ShowScore();
+			if(showWarning) ShowWarning();
+			if(showFinalScores) ShowFinalScores();
+			if(showLoading) ShowLoading();
 		}
 		
 		if(manager.game_state == Estado_de_Jogo_QnA.Playing)
@@ -739,6 +773,7 @@ public class s_controlador_qna_gui : MonoBehaviour
 			{
 				ShowFinalScores();
 			}
+			if(showLoading) ShowLoading();
 		}
 	}
 	

@@ -104,11 +104,12 @@ namespace UnityEngine
         public static void Label(Rect r, string text) => Label(r, text, skin?.label);
         public static void DrawTexture(Rect r, Texture2D image) => Record("Texture", r, image, null);
 
-        /// <summary>A click focuses the field; typed text goes to the focused one, up to maxLength.</summary>
+        /// <summary>A click focuses the field; typed text goes to the focused one, up to maxLength; Backspace takes a letter off.</summary>
         public static string TextField(Rect r, string text, int maxLength, GUIStyle style)
         {
             var s = ToScreen(r, out _);
             if (Clicked(r)) focused = s;
+            if (enabled && focused.Equals(s) && Input.GetKeyDown(KeyCode.Backspace) && text.Length > 0) text = text.Substring(0, text.Length - 1);
             if (enabled && focused.Equals(s) && Input.typed.Length > 0)
             {
                 text += Input.typed;

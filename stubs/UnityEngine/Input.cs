@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Escape, Home, Menu, J, Return, Space, LeftArrow, RightArrow, UpArrow, DownArrow }
+    public enum KeyCode { None, Escape, Home, Menu, J, Backspace }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch
