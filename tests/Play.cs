@@ -31,6 +31,15 @@ static class Play
         return text.ToString();
     }
 
+    /// <summary>The command that clicks the middle of the GUI button showing a text.</summary>
+    public static string ClickText(string text)
+    {
+        var line = Screen().Split('\n').FirstOrDefault(l => l.StartsWith("gui Button") && l.Contains("\"" + text + "\"") && !l.Contains("disabled"));
+        Assert.True(line != null, "no enabled button shows " + text);
+        var r = line.Substring(line.IndexOf('[') + 1, line.IndexOf(']') - line.IndexOf('[') - 1).Split(' ', ',', 'x').Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+        return FormattableString.Invariant($"click {r[0] + r[2] / 2:0} {r[1] + r[3] / 2:0}");
+    }
+
     /// <summary>The command that clicks a world point.</summary>
     public static string ClickAt(Vector3 world)
     {
