@@ -40,12 +40,15 @@ static class Play
         return FormattableString.Invariant($"click {r[0] + r[2] / 2:0} {r[1] + r[3] / 2:0}");
     }
 
-    /// <summary>The command that clicks a world point.</summary>
-    public static string ClickAt(Vector3 world)
+    /// <summary>A world point in the commands' screen pixels, "X Y".</summary>
+    public static string At(Vector3 world)
     {
         var p = Camera.main.WorldToScreenPoint(world);
-        return FormattableString.Invariant($"click {p.x:0} {UnityEngine.Screen.height - p.y:0}");
+        return FormattableString.Invariant($"{p.x:0} {UnityEngine.Screen.height - p.y:0}");
     }
+
+    /// <summary>The command that clicks a world point.</summary>
+    public static string ClickAt(Vector3 world) => "click " + At(world);
 
     public static string Screen() => Host.Execute("screen");
 
