@@ -131,6 +131,13 @@ public class s_slideshow : MonoBehaviour {
 		}
 		
 		
+	/// <summary>
+	/// The timer's call, which has no direction: it moves forward.
+	/// </summary>
+	public void muda_slide(){
+		muda_slide(-Vector2.right);
+		}
+		
 	public void muda_slide(Vector2 direction){
 		// Cancels pending timed changes.
 		this.CancelInvoke("muda_slide");
