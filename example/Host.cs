@@ -95,6 +95,7 @@ public static class Host
                 case "--prefs": prefs = args[i + 1]; break;
                 case "--scene": scene = args[i + 1]; break;
                 case "--quiz-server": QuizServer = args[i + 1]; break;
+                case "--loading-url": Scenes.LoadingUrl = args[i + 1]; break;
                 case "--seed": UnityEngine.Random.InitState(int.Parse(args[i + 1])); break;
                 case "--network": Application.internetReachability = Enum.Parse<NetworkReachability>(args[i + 1]); break;
                 case "--screen":
