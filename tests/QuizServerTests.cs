@@ -39,20 +39,21 @@ public class QuizServerTests : IDisposable
     }
 
     [Fact]
-    public void Login_keeps_the_user_id_and_enables_the_scores_popup_which_fetches_the_highscores()
+    public async System.Threading.Tasks.Task Login_keeps_the_user_id_and_enables_the_scores_popup_which_fetches_the_highscores()
     {
-        new HttpClient().PostAsync(Host.QuizServer + "set_quiz_user.php", new StringContent("username=Rui&email=r", null, "application/x-www-form-urlencoded")).Result.EnsureSuccessStatusCode();
-        new HttpClient().PostAsync(Host.QuizServer + "set_quiz_score.php", new StringContent("username=Rui&quiz=quiz&score=42", null, "application/x-www-form-urlencoded")).Result.EnsureSuccessStatusCode();
+        var client = new HttpClient();
+        (await client.PostAsync(Host.QuizServer + "set_quiz_user.php", new StringContent("username=Rui&email=r", null, "application/x-www-form-urlencoded"))).EnsureSuccessStatusCode();
+        (await client.PostAsync(Host.QuizServer + "set_quiz_score.php", new StringContent("username=Rui&quiz=quiz&score=42", null, "application/x-www-form-urlencoded"))).EnsureSuccessStatusCode();
         Play.Start("2");
         Play.Run("wait 3");
         Assert.Contains("disabled", Play.Drawn("bt_score"));
 
         Play.Run("click 1000 700", "click 1010 550", "wait 0.3");
-        Assert.Equal(-1, QuizTests.Manager.userID);
+        Assert.Equal(-1, Quiz.Manager.userID);
 
         LogIn("Bartolomeu Dias Pereira");
-        Assert.Equal("Bartolomeu Dia", QuizTests.Manager.username);
-        Assert.Equal(2, QuizTests.Manager.userID);
+        Assert.Equal("Bartolomeu Dia", Quiz.Manager.username);
+        Assert.Equal(2, Quiz.Manager.userID);
         Assert.DoesNotContain("disabled", Play.Drawn("bt_score"));
 
         Play.Run("click 1216 716", "wait 0.3");
@@ -71,18 +72,18 @@ public class QuizServerTests : IDisposable
         Play.Start("2");
         Play.Run("wait 3");
         LogIn("Ana");
-        Assert.Equal(-1, QuizTests.Manager.userID);
-        Assert.Equal(string.Empty, QuizTests.Manager.username);
+        Assert.Equal(-1, Quiz.Manager.userID);
+        Assert.Equal(string.Empty, Quiz.Manager.username);
 
         Play.Run("click 200 470", "wait 0.3");
         Assert.Contains("Não fez login.", Play.Screen());
         Play.Run("click 230 560", "wait 0.5");
-        Assert.Equal(Estado_de_Jogo_QnA.Difficulty, QuizTests.Manager.game_state);
+        Assert.Equal(Estado_de_Jogo_QnA.Difficulty, Quiz.Manager.game_state);
         Assert.DoesNotContain("Não fez login.", Play.Screen());
 
         Play.Run("click 780 470", "wait 0.3", "click 1010 550", "wait 0.1");
-        Assert.Equal(Estado_de_Jogo_QnA.Loading_Playing, QuizTests.Manager.game_state);
-        Assert.Equal(Nivel_QnA.A, QuizTests.Manager.nivel.dificuldade);
+        Assert.Equal(Estado_de_Jogo_QnA.Loading_Playing, Quiz.Manager.game_state);
+        Assert.Equal(Nivel_QnA.A, Quiz.Manager.nivel.dificuldade);
     }
 
     [Fact]
@@ -91,16 +92,16 @@ public class QuizServerTests : IDisposable
         Play.Start("2");
         Play.Run("wait 3");
         LogIn("Ana");
-        QuizTests.ChooseLevel(200);
-        QuizTests.PlayRound(10);
+        Quiz.ChooseLevel(200);
+        Quiz.PlayRound(10);
         Play.Run("click 980 595", "wait 0.2");
         Assert.Contains(Play.Screen().Split('\n'), l => l.StartsWith("gui Label [397,239") && l.EndsWith("\"Ana\""));
         Play.Run("click 1010 550", "wait 3.2", "click 1010 550", "wait 0.5");
 
         Play.Run("click 1000 700", "click 700 320", "key Backspace", "key Backspace", "key Backspace");
         LogIn("Bea");
-        QuizTests.ChooseLevel(200);
-        QuizTests.PlayRound(10);
+        Quiz.ChooseLevel(200);
+        Quiz.PlayRound(10);
         Play.Run("click 980 595", "wait 0.2");
         var rows = Play.Screen().Split('\n').Where(l => l.StartsWith("gui Label [397,") || l.StartsWith("gui Label [634,")).ToList();
         Assert.Contains("\"Bea\"", rows[0]);

@@ -5,34 +5,6 @@ using Xunit;
 
 public class QuizTests
 {
-    public static s_controlador_qna Manager => GameObject.Find("Controlador").GetComponent<s_controlador_qna>();
-
-    /// <summary>From the level menu: a level button, then OK on the warning for a player not logged in.</summary>
-    public static void ChooseLevel(int x)
-    {
-        Play.Run($"click {x} 470", "wait 0.3");
-        if (Manager.userID == -1) Play.Run("click 1010 550", "wait 0.1");
-        Play.Run("wait 2.2");
-    }
-
-    public static string RightAnswer => Manager.nivel.lista_perguntas[Manager.nivel.pergunta_activa].resposta_certa;
-
-    /// <summary>Answers the question on screen, rightly or not; the popup stays up.</summary>
-    public static void Answer(bool right)
-    {
-        var pergunta = Manager.nivel.lista_perguntas[Manager.nivel.pergunta_activa];
-        Play.Run(Play.ClickText(right ? pergunta.resposta_certa : pergunta.respostas.First(r => r != pergunta.resposta_certa)));
-    }
-
-    public static void PlayRound(int right)
-    {
-        for (int i = 0; i < 10; i++)
-        {
-            Answer(i < right);
-            Play.Run("click 980 595", "wait 0.4");
-        }
-    }
-
     [Fact]
     public void Splash_then_level_menu_in_the_chosen_language_whose_back_and_escape_leave_for_the_menu()
     {
@@ -61,7 +33,7 @@ public class QuizTests
         Play.Run("wait 3", "click 500 470", "wait 0.3", "click 1010 550", "wait 1");
         Assert.NotNull(Play.Drawn("img_game_nivel_B_PT"));
         Play.Run("wait 1.5");
-        var nivel = Manager.nivel;
+        var nivel = Quiz.Manager.nivel;
         Assert.Equal(Nivel_QnA.B, nivel.dificuldade);
         Assert.Equal(10, nivel.lista_perguntas.Count);
         var portuguese = File.ReadAllLines(Path.Combine(System.AppContext.BaseDirectory, "Data", "texto_niveis_PT.txt")).Where(l => l.StartsWith("Médio;")).Select(l => l.Split(';')[1]).ToList();
@@ -73,9 +45,9 @@ public class QuizTests
         var corners = new[] { "[119,415", "[119,496", "[646,415", "[646,496" };
         for (int i = 0; i < 4; i++)
             Assert.Contains(screen.Split('\n'), l => l.StartsWith("gui Button " + corners[i]) && l.EndsWith("\"" + answers[i] + "\""));
-        float clock = Manager.gui_manager.counter_clock;
+        float clock = Quiz.Manager.gui_manager.counter_clock;
         Play.Run("wait 1");
-        Assert.Equal(clock + 1, Manager.gui_manager.counter_clock, 1);
+        Assert.Equal(clock + 1, Quiz.Manager.gui_manager.counter_clock, 1);
     }
 
     [Fact]
@@ -83,18 +55,18 @@ public class QuizTests
     {
         Play.Start("2");
         Play.Run("wait 3");
-        ChooseLevel(200);
-        Answer(true);
+        Quiz.ChooseLevel(200);
+        Quiz.Answer(true);
         var screen = Play.Screen();
         Assert.Contains("\"Correct!\"", screen);
         Assert.Contains("sound bt_correct", screen);
         Play.Run("click 980 595", "wait 0.4");
-        Assert.Equal(1, Manager.nivel.pergunta_activa);
-        Answer(false);
+        Assert.Equal(1, Quiz.Manager.nivel.pergunta_activa);
+        Quiz.Answer(false);
         screen = Play.Screen();
         Assert.Contains("\"Wrong!\"", screen);
         Assert.Contains("sound bt_incorrect", screen);
-        Assert.Equal(1, Manager.nivel.total_certas);
+        Assert.Equal(1, Quiz.Manager.nivel.total_certas);
     }
 
     [Fact]
@@ -103,8 +75,8 @@ public class QuizTests
         var prefs = Play.NewPrefs();
         Play.Start("2", prefs);
         Play.Run("wait 3");
-        ChooseLevel(200);
-        PlayRound(10);
+        Quiz.ChooseLevel(200);
+        Quiz.PlayRound(10);
         var screen = Play.Screen();
         Assert.Contains("sound win", screen);
         Assert.Contains("\"10/10\"", screen);
@@ -118,8 +90,8 @@ public class QuizTests
         Assert.NotNull(Play.Drawn("bt_menu_difficulty_C"));
 
         Play.Run("wait 3");
-        ChooseLevel(200);
-        PlayRound(7);
+        Quiz.ChooseLevel(200);
+        Quiz.PlayRound(7);
         Assert.Contains("\"7/10\"", Play.Screen());
         Assert.DoesNotContain(" points\"", Play.Screen());
         Assert.Equal(10, PlayerPrefs.GetInt("Quiz_total_certas_C"));
@@ -130,15 +102,45 @@ public class QuizTests
     {
         Play.Start("2");
         Play.Run("wait 3");
-        ChooseLevel(200);
+        Quiz.ChooseLevel(200);
         Play.Run("click 80 710", "wait 0.4");
         Assert.NotNull(Play.Drawn("bt_menu_difficulty_S"));
 
-        ChooseLevel(200);
+        Quiz.ChooseLevel(200);
         Play.Run("key Escape");
-        Assert.Equal(Estado_de_Jogo_QnA.Difficulty, Manager.game_state);
-        Assert.Equal(0, Manager.gui_manager.counter_clock);
+        Assert.Equal(Estado_de_Jogo_QnA.Difficulty, Quiz.Manager.game_state);
+        Assert.Equal(0, Quiz.Manager.gui_manager.counter_clock);
         Play.Run("wait 1");
-        Assert.Equal(0, Manager.gui_manager.counter_clock);
+        Assert.Equal(0, Quiz.Manager.gui_manager.counter_clock);
+    }
+}
+
+/// <summary>Playing the quiz as a player would.</summary>
+static class Quiz
+{
+    public static s_controlador_qna Manager => GameObject.Find("Controlador").GetComponent<s_controlador_qna>();
+
+    /// <summary>From the level menu: a level button, then OK on the warning for a player not logged in.</summary>
+    public static void ChooseLevel(int x)
+    {
+        Play.Run($"click {x} 470", "wait 0.3");
+        if (Manager.userID == -1) Play.Run("click 1010 550", "wait 0.1");
+        Play.Run("wait 2.2");
+    }
+
+    /// <summary>Answers the question on screen, rightly or not; the popup stays up.</summary>
+    public static void Answer(bool right)
+    {
+        var pergunta = Manager.nivel.lista_perguntas[Manager.nivel.pergunta_activa];
+        Play.Run(Play.ClickText(right ? pergunta.resposta_certa : pergunta.respostas.First(r => r != pergunta.resposta_certa)));
+    }
+
+    public static void PlayRound(int right)
+    {
+        for (int i = 0; i < 10; i++)
+        {
+            Answer(i < right);
+            Play.Run("click 980 595", "wait 0.4");
+        }
     }
 }
