@@ -30,12 +30,7 @@ public class BuildTests
         foreach (var name in new[] { "Mercúrio", "Vénus", "Terra", "Marte", "Júpiter", "Saturno", "Úrano", "Neptuno" })
             Assert.Contains("\"" + name + "\"", screen);
 
-        Play.Run("click 80 710", "wait 0.3");
-        Assert.Equal("cena_menu_minijogos", Engine.LoadedLevelName);
-
-        Play.Start("3", prefs);
-        Play.Run("wait 3", "key Escape");
-        Assert.Equal(0, Application.loadedLevel);
+        Play.BackAndEscapeLeave("3", prefs);
     }
 
     [Fact]

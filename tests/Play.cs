@@ -52,6 +52,16 @@ static class Play
 
     public static string Screen() => Host.Execute("screen");
 
+    /// <summary>On a game's menu, its back button loads the mini-games menu, and so does Escape after a fresh start.</summary>
+    public static void BackAndEscapeLeave(string scene, string prefs)
+    {
+        Run("click 80 710", "wait 0.3");
+        Assert.Equal("cena_menu_minijogos", Engine.LoadedLevelName);
+        Start(scene, prefs);
+        Run("wait 3", "key Escape");
+        Assert.Equal(0, Application.loadedLevel);
+    }
+
     /// <summary>The screen's line that draws a texture, or null.</summary>
     public static string Drawn(string texture) => Screen().Split('\n').FirstOrDefault(l => l.Contains("texture " + texture + " ") || l.EndsWith("texture " + texture));
 

@@ -16,12 +16,7 @@ public class QuizTests
         Play.Run("wait 2");
         foreach (var level in new[] { "C", "B", "A", "S" }) Assert.NotNull(Play.Drawn("bt_menu_difficulty_" + level + "_ES"));
 
-        Play.Run("click 80 710", "wait 0.3");
-        Assert.Equal("cena_menu_minijogos", Engine.LoadedLevelName);
-
-        Play.Start("2", prefs);
-        Play.Run("wait 3", "key Escape");
-        Assert.Equal(0, Application.loadedLevel);
+        Play.BackAndEscapeLeave("2", prefs);
     }
 
     [Fact]

@@ -81,12 +81,7 @@ public class SlidingTests
         foreach (var label in new[] { "\"Fácil\"", "\"Normal\"", "\"Difícil\"" }) Assert.Contains(label, screen);
         for (int i = 1; i <= 9; i++) Assert.NotNull(Play.Drawn("bt_menu" + i));
 
-        Play.Run("click 80 710", "wait 0.3");
-        Assert.Equal("cena_menu_minijogos", Engine.LoadedLevelName);
-
-        Play.Start("1", prefs);
-        Play.Run("wait 3", "key Escape");
-        Assert.Equal(0, Application.loadedLevel);
+        Play.BackAndEscapeLeave("1", prefs);
     }
 
     [Fact]
