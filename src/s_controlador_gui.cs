@@ -288,6 +288,7 @@ public class s_controlador_gui : MonoBehaviour
 		go.transform.position = new Vector3(go.transform.position.x,go.transform.position.y,0f);
 		go.transform.parent = this.background_Parent.transform;
 		go.renderer.material.color = this.color_back;
+		StartCoroutine(this.Animate_Background(go.renderer.material));
 	}
 	
 	/// <summary>

@@ -300,6 +300,7 @@ public class s_controlador_qna_gui : MonoBehaviour
 		new_back.transform.position = new Vector3(new_back.transform.position.x, new_back.transform.position.y, 0);
 		new_back.transform.parent = background_Parent.transform;
 		new_back.renderer.material.color = color_back;
+		StartCoroutine(Animate_Background(new_back.renderer.material));
 	}
 
 	public IEnumerator Animate_Victory()

@@ -15,6 +15,7 @@ public class QuizTests
         Assert.NotNull(Play.Drawn("splash_icon_ES"));
         Play.Run("wait 2");
         foreach (var level in new[] { "C", "B", "A", "S" }) Assert.NotNull(Play.Drawn("bt_menu_difficulty_" + level + "_ES"));
+        Assert.NotEqual(Vector2.zero, GameObject.Find("BackTile(Clone)").renderer.material.mainTextureOffset);
 
         Play.BackAndEscapeLeave("2", prefs);
     }

@@ -79,6 +79,7 @@ public class SlidingTests
         var screen = Play.Screen();
         Assert.DoesNotContain("splash_back ", screen);
         foreach (var label in new[] { "\"Fácil\"", "\"Normal\"", "\"Difícil\"" }) Assert.Contains(label, screen);
+        Assert.NotEqual(Vector2.zero, GameObject.Find("BackTile(Clone)").renderer.material.mainTextureOffset);
         for (int i = 1; i <= 9; i++) Assert.NotNull(Play.Drawn("bt_menu" + i));
 
         Play.BackAndEscapeLeave("1", prefs);
