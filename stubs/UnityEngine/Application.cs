@@ -205,7 +205,6 @@ namespace UnityEngine
 
         public bool isPlaying => clip != null && (loop ? startedAt > float.NegativeInfinity : Time.time < startedAt + clip.length);
         public void Play() => startedAt = Time.time;
-        public void Stop() => startedAt = float.NegativeInfinity;
         public void PlayOneShot(AudioClip c) { if (c != null) shots.Add((c, Time.time)); }
 
         internal IEnumerable<string> Sounding()

@@ -203,8 +203,6 @@ namespace UnityEngine
         }
 
         public Transform Find(string name) => children.FirstOrDefault(c => !c.destroyed && c.gameObject.name == name);
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
 
         /// <summary>Enumerates the direct children, over a copy so the loop may change them.</summary>
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
