@@ -51,7 +51,10 @@ public class QuizServerTests : IDisposable
         Play.Run("click 1000 700", "click 1010 550", "wait 0.3");
         Assert.Equal(-1, Quiz.Manager.userID);
 
-        LogIn("Bartolomeu Dias Pereira");
+        Play.Run("click 1000 700", "click 700 320", "type Bartolomeu Dias Pereira", "click 1010 550");
+        Assert.Contains("\"A carregar. Por favor aguarde...\"", Play.Screen());
+        Play.Run("wait 0.3");
+        Assert.DoesNotContain("A carregar", Play.Screen());
         Assert.Equal("Bartolomeu Dia", Quiz.Manager.username);
         Assert.Equal(2, Quiz.Manager.userID);
         Assert.DoesNotContain("disabled", Play.Drawn("bt_score"));
