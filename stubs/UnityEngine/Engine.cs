@@ -197,13 +197,15 @@ namespace UnityEngine
         {
             var key = (mb.GetType(), name);
             if (!methods.TryGetValue(key, out var m)) methods[key] = m = FindMethod(mb.GetType(), name, value);
-            if (m == null) return;
-            Guard(() =>
-            {
-                var result = m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { value });
-                if (result is IEnumerator e) StartCoroutine(mb, e, name);
-            });
+            if (m != null) Invoke(mb, m, name, value);
         }
+
+        /// <summary>Calls a script's method with the value if it takes one; a returned IEnumerator runs as a coroutine.</summary>
+        private static void Invoke(MonoBehaviour mb, MethodInfo m, string name, object value) => Guard(() =>
+        {
+            var result = m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { value });
+            if (result is IEnumerator e) StartCoroutine(mb, e, name);
+        });
 
         internal static void Message(GameObject[] targets, string name, object value, SendMessageOptions options)
         {
@@ -214,11 +216,7 @@ namespace UnityEngine
                     var m = FindMethod(mb.GetType(), name, value);
                     if (m == null) continue;
                     received = true;
-                    Guard(() =>
-                    {
-                        var result = m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { value });
-                        if (result is IEnumerator e) StartCoroutine(mb, e, name);
-                    });
+                    Invoke(mb, m, name, value);
                 }
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + name + " has no receiver!");
