@@ -784,7 +784,7 @@ public class S_Controlador_GUI_BuidDinos : MonoBehaviour {
 						adShowing = true;
 						AdBuddizBinding.ShowAd();
 						
-						StartCoroutine(waitForAd(3));
+						waitForAd(3);
 					}
 					else{
 						adShowing = false;

@@ -627,7 +627,7 @@ public class s_controlador_gui : MonoBehaviour
 				if(Application.internetReachability.Equals(NetworkReachability.ReachableViaLocalAreaNetwork) && countAds<4){
 					this.adShowing = true;
 					AdBuddizBinding.ShowAd();
-					StartCoroutine(this.waitForAd(3f));
+					this.waitForAd(3f);
 				}
 				else{
 					this.adShowing = false;

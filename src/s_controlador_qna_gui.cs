@@ -737,7 +737,7 @@ public class s_controlador_qna_gui : MonoBehaviour
 					{
 						adShowing = true;
 						AdBuddizBinding.ShowAd();
-						StartCoroutine(waitForAd(3));
+						waitForAd(3);
 					}
 					else
 					{

@@ -113,6 +113,8 @@ public class BuildTests
         Assert.Contains("[ad stand-in] ad requested", printed);
         Assert.Contains("\"Mercurio\"", Play.Screen());
         Assert.Null(GameObject.Find("Completed"));
+        Play.Run("click 150 440", "wait 3");
+        Assert.Contains("sprite Slider_GUI", Play.Screen());
     }
 
     [Fact]

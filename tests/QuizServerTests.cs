@@ -99,7 +99,8 @@ public class QuizServerTests : IDisposable
         Quiz.PlayRound(10);
         Play.Run("click 980 595", "wait 0.2");
         Assert.Contains(Play.Screen().Split('\n'), l => l.StartsWith("gui Label [397,239") && l.EndsWith("\"Ana\""));
-        Play.Run("click 1010 550", "wait 3.2", "click 1010 550", "wait 0.5");
+        Play.Run("click 1010 550", "wait 3.5");
+        Assert.DoesNotContain("\"Ana\"", Play.Screen());
 
         Play.Run("click 1000 700", "click 700 320", "key Backspace", "key Backspace", "key Backspace");
         LogIn("Bea");

@@ -85,7 +85,6 @@ public class QuizTests
         Assert.Contains("[ad stand-in] ad requested", printed);
         Assert.NotNull(Play.Drawn("bt_menu_difficulty_C"));
 
-        Play.Run("wait 3");
         Quiz.ChooseLevel(200);
         Quiz.PlayRound(7);
         Assert.Contains("\"7/10\"", Play.Screen());

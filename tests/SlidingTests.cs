@@ -168,7 +168,8 @@ public class SlidingTests
         Assert.Equal(1, PlayerPrefs.GetInt("ad"));
         Assert.NotNull(Play.Drawn("bt_menu1"));
 
-        StartEasyGame(prefs);
+        Play.Run("click 240 410", "wait 0.5", "click 640 400", "wait 3");
+        Assert.Equal(8, Play.Screen().Split('\n').Count(l => l.StartsWith("sprite tile")));
         Solve();
         Play.Run("wait 1.2");
         Assert.Null(Play.Drawn("pop_up_background"));
