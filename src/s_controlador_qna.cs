@@ -505,7 +505,7 @@ public class s_controlador_qna : MonoBehaviour
                 //Ganhou o quiz
                 if (nivel.total_certas == 10 && nivel.pontos > 0)
                 {
-                    PlayerPrefs.SetInt("MiniJogos_PontosTotal", total_pontos + nivel.pontos);
+                    PlayerPrefs.SetInt("MiniJogos_PontosTotal", PlayerPrefs.GetInt("MiniJogos_PontosTotal", 0) + nivel.pontos);
                 }
                 Play_Win();
                 play_clock = false;

@@ -633,8 +633,7 @@ public class s_controlador_sliding_puzzle : MonoBehaviour
 
         // Stored medal number is 1-based, matching the keys read in Start.
         PlayerPrefs.SetInt("SlidingPuzzle_Puzzle" + ((level - 1)*3 + current_puzzle_list.IndexOf(imagem_puzzle.name)) + "_" + (my_medal + 1), 1);
-        // Adds to the total read in Start, not to any points saved since then in this scene.
-        PlayerPrefs.SetInt("MiniJogos_PontosTotal", total_pontos + score);
+        PlayerPrefs.SetInt("MiniJogos_PontosTotal", PlayerPrefs.GetInt("MiniJogos_PontosTotal", 0) + score);
         PlayerPrefs.Save();
         StartCoroutine(SwitchState(Estado_De_Jogo.End));
     }

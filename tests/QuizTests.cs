@@ -69,6 +69,7 @@ public class QuizTests
     public void After_ten_answers_the_end_shows_the_count_saves_the_best_and_pays_a_full_level_once()
     {
         var prefs = Play.NewPrefs();
+        File.WriteAllText(prefs, "MiniJogos_PontosTotal=50\n");
         Play.Start("2", prefs);
         Play.Run("wait 3");
         Quiz.ChooseLevel(200);
@@ -79,7 +80,7 @@ public class QuizTests
         Assert.Contains(" points\"", screen);
         Assert.Contains("\"Congratulations!\"", screen);
         Assert.Equal(10, PlayerPrefs.GetInt("Quiz_total_certas_C"));
-        Assert.Equal(10, PlayerPrefs.GetInt("MiniJogos_PontosTotal"));
+        Assert.Equal(60, PlayerPrefs.GetInt("MiniJogos_PontosTotal"));
 
         var printed = Play.Printed("click 980 595", "wait 0.5");
         Assert.Contains("[ad stand-in] ad requested", printed);

@@ -175,6 +175,11 @@ public class SlidingTests
         Assert.Null(Play.Drawn("pop_up_background"));
         Assert.NotNull(Play.Drawn("puzzle_win_easy1"));
         Assert.Equal(30, PlayerPrefs.GetInt("MiniJogos_PontosTotal"));
+
+        Play.Run("click 80 710", "wait 0.5", "click 240 540", "wait 0.5", "click 640 400", "wait 0.1");
+        Solve();
+        Play.Run("wait 1");
+        Assert.Equal(60, PlayerPrefs.GetInt("MiniJogos_PontosTotal"));
     }
 
     [Fact]
