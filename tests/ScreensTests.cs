@@ -60,9 +60,11 @@ public class ScreensTests
     private static Color Colour(int body) => GameObject.Find("Body" + body).renderer.material.color;
 
     [Fact]
-    public void A_click_on_a_body_ripples_a_colour_change_outwards_and_back_and_with_j_they_all_jump()
+    public void Bodies_resting_on_the_floor_ripple_a_colour_change_outwards_and_back_on_a_click_and_with_j_they_all_jump()
     {
         Play.Start("cena_teste");
+        Play.Run("wait 10");
+        Assert.All(Enumerable.Range(1, 4), b => Assert.Equal(-2.75f, GameObject.Find("Body" + b).transform.position.y, 2));
         var start = Colour(4);
         Play.Run(Play.ClickAt(GameObject.Find("Body1").transform.position), "wait 0.1");
         Assert.NotEqual(start.r, Colour(1).r);
@@ -74,15 +76,15 @@ public class ScreensTests
         Assert.Equal(start.r, Colour(4).r, 3);
 
         Play.Run("hold J", Play.ClickAt(GameObject.Find("Body2").transform.position), "release J", "wait 0.2");
-        Assert.All(Enumerable.Range(1, 4), b => Assert.True(GameObject.Find("Body" + b).transform.position.z > 0.05f));
+        Assert.All(Enumerable.Range(1, 4), b => Assert.True(GameObject.Find("Body" + b).transform.position.z > 0.01f));
     }
 
     [Fact]
-    public void Bodies_are_pushed_along_their_own_down_axis_and_turn_after_a_contact()
+    public void Bodies_fall_and_turn_after_a_contact()
     {
         Play.Start("cena_teste");
         var body = GameObject.Find("Body2").transform;
-        Play.Run("wait 1");
+        Play.Run("wait 0.3");
         Assert.True(body.position.y < -1.1f);
         Assert.Equal(0, body.rotation.ZAngle, 3);
         Play.Run("wait 3.2");

@@ -1,5 +1,6 @@
 // Stand-in for Unity's camera, 2D sprites, renderers, colliders and a plain physics step: 2D
-// point overlap by layer, and rigid bodies that forces move, with no collision solving.
+// point overlap by layer, and rigid bodies that gravity and forces move and that rest on colliders
+// with no body; no friction and no body-to-body response.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -169,15 +170,19 @@ namespace UnityEngine
     internal static class Physics
     {
         private static readonly HashSet<(BoxCollider, BoxCollider)> touching = new HashSet<(BoxCollider, BoxCollider)>();
+        internal static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
         internal static IEnumerable<BoxCollider> Colliders() => Engine.objects.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.OfType<BoxCollider>());
 
-        /// <summary>Forces move the bodies; overlapping colliders send OnCollisionEnter, then OnCollisionStay.</summary>
+        /// <summary>
+        /// Gravity and forces move the bodies; a body that meets a collider with no body is put back on
+        /// top of it, its velocity stopped. Overlapping colliders send OnCollisionEnter, then OnCollisionStay.
+        /// </summary>
         internal static void Step()
         {
             foreach (var rb in Engine.objects.Where(g => !g.destroyed && g.activeInHierarchy).Select(g => g.rigidbody).Where(r => r != null).ToList())
             {
-                rb.velocity += rb.force / rb.mass * Time.deltaTime;
+                rb.velocity += (rb.force / rb.mass + gravity) * Time.deltaTime;
                 rb.force = Vector3.zero;
                 rb.transform.position += rb.velocity * Time.deltaTime;
             }
@@ -190,6 +195,11 @@ namespace UnityEngine
                     var (amin, amax) = a.Bounds();
                     var (bmin, bmax) = b.Bounds();
                     if (amin.x > bmax.x || bmin.x > amax.x || amin.y > bmax.y || bmin.y > amax.y || amin.z > bmax.z || bmin.z > amax.z) continue;
+                    if (b.gameObject.rigidbody == null)
+                    {
+                        a.transform.position += new Vector3(0, bmax.y - amin.y, 0);
+                        a.gameObject.rigidbody.velocity = Vector3.zero;
+                    }
                     now.Add((a, b));
                     var hit = new Collision { gameObject = b.gameObject };
                     a.gameObject.SendMessage(touching.Contains((a, b)) ? "OnCollisionStay" : "OnCollisionEnter", hit, SendMessageOptions.DontRequireReceiver);
