@@ -10,7 +10,7 @@ public static partial class Scenes
     private static void Tutorial()
     {
         MainCamera();
-        var show = Add<s_slideshow>("Slideshow");
+        var show = Add<s_slideshow>("Slideshow", s => s.temporizador = 10);
         show.slides = new s_single_slide[3];
         for (int i = 0; i < 3; i++)
         {

@@ -55,16 +55,15 @@ public class SlideshowTests
     }
 
     [Fact]
-    public void With_a_timer_the_slides_move_forward_by_themselves()
+    public void The_timer_moves_the_slides_forward_every_ten_seconds()
     {
         Play.Start("cena_tutorial");
-        GameObject.Find("Slideshow").GetComponent<s_slideshow>().temporizador = 2;
-        Play.Run("wait 1.9");
+        Play.Run("wait 9.9");
         Assert.Equal(0, SlideX(1));
         Play.Run("wait 1.2");
         Assert.Equal(0, SlideX(2));
         Assert.Null(SlideX(1));
-        Play.Run("wait 2.1");
+        Play.Run("wait 10");
         Assert.Equal(0, SlideX(3));
         Assert.Empty(Engine.Errors);
     }
