@@ -633,7 +633,7 @@ public class s_controlador_sliding_puzzle : MonoBehaviour
 
         // Stored medal number is 1-based, matching the keys read in Start.
         PlayerPrefs.SetInt("SlidingPuzzle_Puzzle" + ((level - 1)*3 + current_puzzle_list.IndexOf(imagem_puzzle.name)) + "_" + (my_medal + 1), 1);
-        PlayerPrefs.SetInt("MiniJogos_PontosTotal", PlayerPrefs.GetInt("MiniJogos_PontosTotal", 0) + score);
+        PlayerPrefs.SetInt("MiniJogos_PontosTotal", total_pontos += score);
         PlayerPrefs.Save();
         StartCoroutine(SwitchState(Estado_De_Jogo.End));
     }
