@@ -170,7 +170,7 @@ public class S_Controlador_BuildDinos : MonoBehaviour
 		sRender.sprite = Sprite.Create(LoadTexture(puzzles_complete[level]),new Rect(0,0,1024,1024),new Vector2(0,1f));
 		completed.transform.localScale = new Vector3(ratioScale,ratioScale,1f);
 		
-		completed.transform.position = Camera.main.ScreenToWorldPoint( new Vector3(ratioScale * (11 +  aspectCorrect.x), Screen.height - ratioScale * (-62 + aspectCorrect.y), 1f));
+		completed.transform.position = Camera.main.ScreenToWorldPoint( new Vector3(ratioScale * 11 +  aspectCorrect.x, Screen.height - (ratioScale * -62 + aspectCorrect.y), 1f));
 	}
 	//All delays at game manager == LOADING STATE DELAYS TIME
 	//Loading state and before playing state transitions to prevent bugs and from errors during loading
@@ -301,7 +301,7 @@ public class S_Controlador_BuildDinos : MonoBehaviour
 		{
 			// Slots sit 250 reference pixels apart, starting at 400 from the top at x 1100, all
 			// scaled by ratioScale plus the aspect offset.
-			slider_pieces[i].transform.position = Camera.main.ScreenToWorldPoint(new Vector3(ratioScale * (1100 + aspectCorrect.x) + 0.5f*ratioScale,Screen.height - ratioScale * (400 + i * 250 +  aspectCorrect.y) - 0.5f*ratioScale,10f));
+			slider_pieces[i].transform.position = Camera.main.ScreenToWorldPoint(new Vector3(ratioScale * 1100 + aspectCorrect.x + 0.5f*ratioScale,Screen.height - ratioScale * (400 + i * 250) -  aspectCorrect.y - 0.5f*ratioScale,10f));
 			
 			slider_pieces[i].transform.parent = possible_pos_parent;
 		}

@@ -890,8 +890,8 @@ public class S_Controlador_GUI_BuidDinos : MonoBehaviour {
 			// Design coordinates are scaled and offset as in OnGUI, and y is subtracted from
 			// Screen.height because screen space counts up from the bottom. The depth of 1 only
 			// gives ScreenToWorldPoint a plane; z is overwritten on the next line.
-			temp.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(S_Controlador_BuildDinos.ratioScale * (829 + S_Controlador_BuildDinos.aspectCorrect.x),
-			                                                                     Screen.height - ( S_Controlador_BuildDinos.ratioScale * (-108 + S_Controlador_BuildDinos.aspectCorrect.y)), 1));
+			temp.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(S_Controlador_BuildDinos.ratioScale * 829 + S_Controlador_BuildDinos.aspectCorrect.x,
+			                                                                     Screen.height - ( S_Controlador_BuildDinos.ratioScale * 108 + S_Controlador_BuildDinos.aspectCorrect.y), 1));
 			temp.transform.position = new Vector3(temp.transform.position.x, temp.transform.position.y, S_Controlador_BuildDinos.GUI_LAYER1);
 		
 			BoxCollider2D bcd2 = temp.AddComponent<BoxCollider2D>();
@@ -917,8 +917,8 @@ public class S_Controlador_GUI_BuidDinos : MonoBehaviour {
 			sr.sprite = mySprite;
 			
 			temp.transform.localScale = new Vector3(S_Controlador_BuildDinos.ratioScale, S_Controlador_BuildDinos.ratioScale, 1);
-			temp.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(S_Controlador_BuildDinos.ratioScale * (798 + S_Controlador_BuildDinos.aspectCorrect.x),
-			                                                                     Screen.height - ( S_Controlador_BuildDinos.ratioScale * (147 + S_Controlador_BuildDinos.aspectCorrect.y)), 1));
+			temp.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(S_Controlador_BuildDinos.ratioScale * 798 + S_Controlador_BuildDinos.aspectCorrect.x,
+			                                                                     Screen.height - ( S_Controlador_BuildDinos.ratioScale * 147 + S_Controlador_BuildDinos.aspectCorrect.y), 1));
 			temp.transform.position = new Vector3(temp.transform.position.x, temp.transform.position.y, S_Controlador_BuildDinos.SELECTOR_LAYER);
 		
 	}

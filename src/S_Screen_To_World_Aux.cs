@@ -20,8 +20,8 @@ public class S_Screen_To_World_Aux : MonoBehaviour {
 
         // With ratioScale 1, no offset, pixel_X 100 and size_X 200, the screen x is 200.
         transform.position =
-            Camera.main.ScreenToWorldPoint(new Vector3(S_Controlador_BuildDinos.ratioScale * (pixel_X + S_Controlador_BuildDinos.aspectCorrect.x) + (size_X / 2f) * S_Controlador_BuildDinos.ratioScale,
-                Screen.height - (S_Controlador_BuildDinos.ratioScale * (pixel_Y + S_Controlador_BuildDinos.aspectCorrect.y) + (size_Y / 2f) * S_Controlador_BuildDinos.ratioScale), 1));
+            Camera.main.ScreenToWorldPoint(new Vector3(S_Controlador_BuildDinos.ratioScale * pixel_X + S_Controlador_BuildDinos.aspectCorrect.x + (size_X / 2f) * S_Controlador_BuildDinos.ratioScale,
+                Screen.height - (S_Controlador_BuildDinos.ratioScale * pixel_Y + S_Controlador_BuildDinos.aspectCorrect.y + (size_Y / 2f) * S_Controlador_BuildDinos.ratioScale), 1));
 
         Vector3 posTmp = transform.position;
         posTmp.z = isBackground ? S_Controlador_BuildDinos.BACK_LAYER : S_Controlador_BuildDinos.STATIC_LAYER;

@@ -42,7 +42,7 @@ public class BuildTests
         Play.Run("wait 1.5");
         var screen = Play.Screen();
         Assert.Contains("\"Mercury\"", screen);
-        Assert.Contains("sprite Slider_GUI", screen);
+        Assert.Contains("sprite Slider_GUI [829,108", screen);
         Assert.Contains("sprite Slider_Selector_GUI", screen);
         for (int v = 1; v <= 3; v++) Assert.Contains($"sprite mercury_spot{v} [{120 + (v - 1) * 230},330 200x128]", screen);
         Assert.Equal(3, Pieces().Length);
@@ -115,6 +115,21 @@ public class BuildTests
         Assert.Null(GameObject.Find("Completed"));
         Play.Run("click 150 440", "wait 3");
         Assert.Contains("sprite Slider_GUI", Play.Screen());
+    }
+
+    [Fact]
+    public void On_a_4_by_3_screen_the_sprites_sit_where_the_gui_draws_the_same_design_rect()
+    {
+        UnityEngine.Screen.width = 1024; UnityEngine.Screen.height = 768;
+        try
+        {
+            StartMercury();
+            var screen = Play.Screen();
+            Assert.Contains("gui Button [14.4,585.6", screen);
+            Assert.Contains("sprite mercury_spot1 [96,328 160x102.4]", screen);
+            Assert.Contains("sprite Slider_GUI [663.2,150.4", screen);
+        }
+        finally { UnityEngine.Screen.width = 1280; UnityEngine.Screen.height = 800; }
     }
 
     [Fact]
