@@ -79,7 +79,7 @@ public class s_slideshow : MonoBehaviour {
 		RATIOY=(float)Screen.height/800;
 		
 		
-		if(temporizador!=0)
+		if(temporizador!=0 && !IsInvoking("muda_slide"))
 			InvokeRepeating("muda_slide", temporizador, temporizador);
 			
 
@@ -92,6 +92,7 @@ public class s_slideshow : MonoBehaviour {
 			switch (touch.phase) {
 			case TouchPhase.Began:
 				startPos = touch.position;
+				direction = Vector2.zero;
 				swipe = false;
 				break;
 			case TouchPhase.Moved:

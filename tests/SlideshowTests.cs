@@ -49,6 +49,11 @@ public class SlideshowTests
         Play.Run("swipe 300 400 900 400", "wait 1.1");
         Assert.Equal(0, SlideX(3));
         Assert.Null(SlideX(1));
+        Input.SetTouch(640, 400, TouchPhase.Began);
+        Play.Run("wait 0.02");
+        Input.SetTouch(640, 400, TouchPhase.Ended);
+        Play.Run("wait 1.1");
+        Assert.Equal(0, SlideX(3));
         Play.Run("swipe 300 400 900 400", "wait 0.4");
         Assert.InRange(SlideX(3).Value, 1, 1280);
         Assert.InRange(SlideX(2).Value, -1280, -1);
