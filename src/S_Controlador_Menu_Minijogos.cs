@@ -149,9 +149,9 @@ public class S_Controlador_Menu_Minijogos : MonoBehaviour {
 		
 		buttonRect1 = new LTRect(167, 223, bt_sliding.normal.background.width, bt_sliding.normal.background.height);
 		
-		buttonRect2 = new LTRect(516, 252, bt_quiz.normal.background.width, bt_sliding.normal.background.height);
+		buttonRect2 = new LTRect(516, 252, bt_quiz.normal.background.width, bt_quiz.normal.background.height);
 		
-		buttonRect3 = new LTRect(887, 220, bt_build.normal.background.width, bt_sliding.normal.background.height);
+		buttonRect3 = new LTRect(887, 220, bt_build.normal.background.width, bt_build.normal.background.height);
 
 		bird1 = new Rect(109, 210, img_bird1.width, img_bird1.height);
 		bird2 = new Rect(329, 191, img_bird2.width, img_bird2.height);

@@ -786,7 +786,7 @@ public class s_controlador_gui : MonoBehaviour
 	private string Parse_Time(float total_seconds)
 	{
 		float m = total_seconds/60;
-		float s = (m - ((int)m))*60;
+		float s = total_seconds - ((int)m)*60;
 		string min = ((int)m>9)?(string.Empty+(int)m):("0"+(int)m);
 		string seg = ((int)s>9)?(string.Empty+(int)s):("0"+(int)s);
 		return (string.Empty+min+":"+seg);

@@ -1238,7 +1238,7 @@ public class s_controlador_qna_gui : MonoBehaviour
 	private string Parse_Time(float total_seconds)
 	{
 		float minutes = total_seconds/60f;
-		float seconds = (minutes - (int)minutes) * 60;
+		float seconds = total_seconds - (int)minutes * 60;
 		// This formats as MM:SS with truncation. For example, 125 s gives minutes 2.083 and
 		// seconds 5, shown as "02:05". Minutes above 99 print with more digits.
 		return string.Empty + ((int)minutes > 9 ? (string.Empty + (int)minutes) : ("0" + (int)minutes)) + ":" + ((int)seconds > 9 ? (string.Empty + (int)seconds) : ("0" + (int)seconds));
