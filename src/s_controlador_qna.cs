@@ -20,19 +20,17 @@ public class s_controlador_qna : MonoBehaviour
 
             /// <summary>
             /// Fisher–Yates shuffle done in place; each order is equally likely for a given random
-            /// sequence. A new System.Random is seeded from the clock, so calls made close together
-            /// can give the same order.
+            /// sequence.
             /// </summary>
             public void Shuffle_Respostas()
             {
                 if (respostas.Count < 2)
                     return;
-                System.Random random = new System.Random();
                 int n = respostas.Count;
                 while (n > 1)
                 {
                     n--;
-                    int k = random.Next(n + 1);
+                    int k = UnityEngine.Random.Range(0, n + 1);
                     string value = respostas[k];
                     respostas[k] = respostas[n];
                     respostas[n] = value;
@@ -50,12 +48,11 @@ public class s_controlador_qna : MonoBehaviour
         {
             if (lista_perguntas.Count < 2)
                 return;
-            System.Random random = new System.Random();
             int n = lista_perguntas.Count;
             while (n > 1)
             {
                 n--;
-                int k = random.Next(n + 1);
+                int k = UnityEngine.Random.Range(0, n + 1);
                 var value = lista_perguntas[k];
                 lista_perguntas[k] = lista_perguntas[n];
                 lista_perguntas[n] = value;
@@ -503,7 +500,7 @@ public class s_controlador_qna : MonoBehaviour
             if (nivel.pergunta_activa == nivel.lista_perguntas.Count - 1)
             {
                 //Ganhou o quiz
-                if (nivel.total_certas == 10 && nivel.pontos > 0)
+                if (nivel.total_certas == nivel.lista_perguntas.Count && nivel.pontos > 0)
                 {
                     PlayerPrefs.SetInt("MiniJogos_PontosTotal", PlayerPrefs.GetInt("MiniJogos_PontosTotal", 0) + nivel.pontos);
                 }
