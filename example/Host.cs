@@ -97,6 +97,7 @@ public static class Host
                 case "--quiz-server": QuizServer = args[i + 1]; break;
                 case "--loading-url": Scenes.LoadingUrl = args[i + 1]; break;
                 case "--seed": UnityEngine.Random.InitState(int.Parse(args[i + 1])); break;
+                case "--platform": Application.platform = Enum.Parse<RuntimePlatform>(args[i + 1]); break;
                 case "--network": Application.internetReachability = Enum.Parse<NetworkReachability>(args[i + 1]); break;
                 case "--screen":
                     var wh = args[i + 1].Split('x');

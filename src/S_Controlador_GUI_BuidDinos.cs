@@ -756,6 +756,7 @@ public class S_Controlador_GUI_BuidDinos : MonoBehaviour {
 				// waiting for an ad.
 				if(Application.platform != RuntimePlatform.IPhonePlayer && Application.platform != RuntimePlatform.Android) {
 					OnComplete_SwitchState(new object[] {Estado_De_Jogo_BuildDinos.Start, null});
+					return;
 				}
 				
 					int num;
@@ -784,7 +785,7 @@ public class S_Controlador_GUI_BuidDinos : MonoBehaviour {
 						adShowing = true;
 						AdBuddizBinding.ShowAd();
 						
-						waitForAd(3);
+						StartCoroutine(waitForAd(3));
 					}
 					else{
 						adShowing = false;
@@ -792,11 +793,6 @@ public class S_Controlador_GUI_BuidDinos : MonoBehaviour {
 						buttonFlag = true;
 						OnComplete_SwitchState(new object[] {Estado_De_Jogo_BuildDinos.Start, null});
 					}
-					
-					adShowing = false;
-					manager.Play_Bt_Next();
-					buttonFlag = true;
-					OnComplete_SwitchState(new object[] {Estado_De_Jogo_BuildDinos.Start, null});
 				
 			}
 			
@@ -828,6 +824,8 @@ public class S_Controlador_GUI_BuidDinos : MonoBehaviour {
 	IEnumerator waitForAd(float time){
 
 		yield return new WaitForSeconds(time);
+		// A resume after the ad has already gone back to the menu.
+		if(!adShowing) yield break;
 
 		adShowing = false;
 		manager.Play_Bt_Next();

@@ -599,6 +599,7 @@ public class s_controlador_gui : MonoBehaviour
 				// On platforms other than Android and iPhone, the menu switch happens right away.
 				if (Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer) {
 					this.OnComplete_SwitchState(new object[]{Estado_De_Jogo.Difficulty, null});
+					return;
 				}
 				LeanTween.scale(backRect, new Vector2(this.backRect.width, this.backRect.height) * 0.75f, 0.25f).setEase(LeanTweenType.easeOutElastic);
 				LeanTween.move(backRect, new Vector2(this.backRect.rect.x + this.backRect.rect.width * 0.125f, this.backRect.rect.y + this.backRect.rect.height * 0.125f), 0.25f).setEase(LeanTweenType.easeOutElastic);
@@ -619,15 +620,12 @@ public class s_controlador_gui : MonoBehaviour
 				countAds = countAds + 1;
 				PlayerPrefs.SetInt ("ad", countAds); 
 
-				
-				this.manager.Play_Bt_Back();
-				this.OnComplete_SwitchState(new object[]{Estado_De_Jogo.Difficulty, null});
 				// adShowing lets OnApplicationPause send the player back to the menu when the app
 				// resumes after the ad.
 				if(Application.internetReachability.Equals(NetworkReachability.ReachableViaLocalAreaNetwork) && countAds<4){
 					this.adShowing = true;
 					AdBuddizBinding.ShowAd();
-					this.waitForAd(3f);
+					StartCoroutine(this.waitForAd(3f));
 				}
 				else{
 					this.adShowing = false;
@@ -678,6 +676,8 @@ public class s_controlador_gui : MonoBehaviour
 
 	private System.Collections.IEnumerator waitForAd(float time){
 		yield return new WaitForSeconds(time);
+		// A resume after the ad has already gone back to the menu.
+		if (!this.adShowing) yield break;
 
 		this.adShowing = false;
 		this.manager.Play_Bt_Back();

@@ -706,6 +706,7 @@ public class s_controlador_qna_gui : MonoBehaviour
 					if(Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer)
 					{
 						OnComplete_SwitchState(new object[]{Estado_de_Jogo_QnA.Difficulty, null});
+						return;
 					}
 					
 					
@@ -737,7 +738,7 @@ public class s_controlador_qna_gui : MonoBehaviour
 					{
 						adShowing = true;
 						AdBuddizBinding.ShowAd();
-						waitForAd(3);
+						StartCoroutine(waitForAd(3));
 					}
 					else
 					{
@@ -753,19 +754,6 @@ public class s_controlador_qna_gui : MonoBehaviour
 						{
 							OnComplete_SwitchState(new object[]{Estado_de_Jogo_QnA.Difficulty, null});
 						}
-					}
-					
-
-					manager.Play_Bt_Next();
-					buttonFlag = true;
-					
-					if(manager.userID != -1)
-					{
-						showFinalScores = true;
-					}
-					else
-					{
-						OnComplete_SwitchState(new object[]{Estado_de_Jogo_QnA.Difficulty, null});
 					}
 				}
 			}
@@ -817,6 +805,8 @@ public class s_controlador_qna_gui : MonoBehaviour
 	IEnumerator waitForAd(float time)
 	{
 		yield return new WaitForSeconds(time);
+		// A resume after the ad has already finished the round.
+		if(!adShowing) yield break;
 		
 		adShowing = false;
 		manager.Play_Bt_Next();

@@ -11,10 +11,20 @@ public class BuildTests
     private static string Drag(S_Piece piece, Vector3 to) => "drag " + Play.At(piece.transform.position) + " " + Play.At(to);
 
     /// <summary>From the planet menu, Mercury, up to the game.</summary>
-    private static void StartMercury(string prefs = null)
+    private static void StartMercury(string prefs = null, RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
     {
-        Play.Start("3", prefs);
+        Play.Start("3", prefs, platform: platform);
         Play.Run("wait 3", "click 150 440", "wait 2.5");
+    }
+
+    /// <summary>Each piece dragged onto its spot, then the wait for the end popup.</summary>
+    private static void PlaceAll()
+    {
+        for (int i = 0; i < 3; i++)
+        {
+            var piece = Selected();
+            Play.Run(Drag(piece, Spot(piece).transform.position), "wait 0.3");
+        }
     }
 
     [Fact]
@@ -97,24 +107,43 @@ public class BuildTests
     {
         var prefs = Play.NewPrefs();
         File.WriteAllText(prefs, "languageChanged=2\n");
-        StartMercury(prefs);
-        for (int i = 0; i < 3; i++)
-        {
-            var piece = Selected();
-            Play.Run(Drag(piece, Spot(piece).transform.position), "wait 0.3");
-        }
+        StartMercury(prefs, RuntimePlatform.Android);
+        PlaceAll();
         var screen = Play.Screen();
         Assert.Contains("sound win", screen);
         Assert.Contains("sprite Completed [11,-62 1024x1024]", screen);
         Play.Run("wait 1.5");
         Assert.Contains("\"¡Felicitaciones!\"", Play.Screen());
 
+        // On a phone the popup stays while the ad shows: the menu comes 3 s later, or on the resume.
         var printed = Play.Printed("click 980 595", "wait 0.5");
         Assert.Contains("[ad stand-in] ad requested", printed);
+        Assert.Contains("\"¡Felicitaciones!\"", Play.Screen());
+        Play.Run("wait 2.6");
         Assert.Contains("\"Mercurio\"", Play.Screen());
         Assert.Null(GameObject.Find("Completed"));
+
+        Play.Run("click 150 440", "wait 2.5");
+        PlaceAll();
+        Play.Run("wait 1.5", "click 980 595", "resume", "wait 0.5");
+        Assert.Contains("\"Mercurio\"", Play.Screen());
         Play.Run("click 150 440", "wait 3");
         Assert.Contains("sprite Slider_GUI", Play.Screen());
+
+        // With no ad, next goes back once; on the desktop it goes back with no ad asked.
+        Application.internetReachability = NetworkReachability.NotReachable;
+        PlaceAll();
+        Play.Run("wait 1.5", "click 980 595");
+        Assert.Single(Play.Screen().Split('\n'), l => l == "sound bt_next");
+        Application.platform = RuntimePlatform.LinuxPlayer;
+        PlayerPrefs.SetInt("ad", 0);
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        Play.Run("wait 0.5", "click 150 440", "wait 2.5");
+        PlaceAll();
+        printed = Play.Printed("wait 1.5", "click 980 595", "wait 0.5");
+        Assert.DoesNotContain("ad requested", printed);
+        Assert.Equal(0, PlayerPrefs.GetInt("ad"));
+        Assert.Contains("\"Mercurio\"", Play.Screen());
     }
 
     [Fact]

@@ -11,9 +11,11 @@ static class Play
 {
     public static string NewPrefs() => Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
 
-    public static void Start(string scene, string prefs = null, string language = "en_GB")
+    public static void Start(string scene, string prefs = null, string language = "en_GB", RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
     {
         Environment.SetEnvironmentVariable("LANGUAGE", language);
+        Application.platform = platform;
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         Host.Boot(prefs ?? NewPrefs());
         Host.Execute("scene " + scene);
     }

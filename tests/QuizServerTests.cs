@@ -92,12 +92,12 @@ public class QuizServerTests : IDisposable
     [Fact]
     public void Rounds_played_while_logged_in_are_saved_and_the_final_scores_list_them_best_first()
     {
-        Play.Start("2");
+        Play.Start("2", platform: RuntimePlatform.Android);
         Play.Run("wait 3");
         LogIn("Ana");
         Quiz.ChooseLevel(200);
         Quiz.PlayRound(10);
-        Play.Run("click 980 595", "wait 0.2");
+        Play.Run("click 980 595", "resume", "wait 0.2");
         Assert.Contains(Play.Screen().Split('\n'), l => l.StartsWith("gui Label [397,239") && l.EndsWith("\"Ana\""));
         Play.Run("click 1010 550", "wait 3.5");
         Assert.DoesNotContain("\"Ana\"", Play.Screen());
@@ -106,7 +106,7 @@ public class QuizServerTests : IDisposable
         LogIn("Bea");
         Quiz.ChooseLevel(200);
         Quiz.PlayRound(10);
-        Play.Run("click 980 595", "wait 0.2");
+        Play.Run("click 980 595", "wait 3.2");
         var rows = Play.Screen().Split('\n').Where(l => l.StartsWith("gui Label [397,") || l.StartsWith("gui Label [634,")).ToList();
         Assert.Contains("\"Bea\"", rows[0]);
         Assert.Contains("\"Ana\"", rows[2]);

@@ -70,7 +70,7 @@ public class QuizTests
     {
         var prefs = Play.NewPrefs();
         File.WriteAllText(prefs, "MiniJogos_PontosTotal=50\n");
-        Play.Start("2", prefs);
+        Play.Start("2", prefs, platform: RuntimePlatform.Android);
         Play.Run("wait 3");
         Quiz.ChooseLevel(200);
         Quiz.PlayRound(10);
@@ -82,8 +82,11 @@ public class QuizTests
         Assert.Equal(10, PlayerPrefs.GetInt("Quiz_total_certas_C"));
         Assert.Equal(60, PlayerPrefs.GetInt("MiniJogos_PontosTotal"));
 
+        // On a phone the end screen stays while the ad shows: the menu comes 3 s later, or on the resume.
         var printed = Play.Printed("click 980 595", "wait 0.5");
         Assert.Contains("[ad stand-in] ad requested", printed);
+        Assert.Equal(Estado_de_Jogo_QnA.End, Quiz.Manager.game_state);
+        Play.Run("wait 2.6");
         Assert.NotNull(Play.Drawn("bt_menu_difficulty_C"));
 
         Quiz.ChooseLevel(200);
@@ -91,6 +94,31 @@ public class QuizTests
         Assert.Contains("\"7/10\"", Play.Screen());
         Assert.DoesNotContain(" points\"", Play.Screen());
         Assert.Equal(10, PlayerPrefs.GetInt("Quiz_total_certas_C"));
+        Play.Run("click 980 595", "resume", "wait 0.5");
+        Assert.NotNull(Play.Drawn("bt_menu_difficulty_C"));
+
+        // A level of five questions all right pays; with no ad, next goes back once.
+        Quiz.Manager.quiz_size = 5;
+        Quiz.ChooseLevel(500);
+        Play.Run("wait 1");
+        Assert.Equal(Estado_de_Jogo_QnA.Playing, Quiz.Manager.game_state);
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Quiz.PlayRound(5);
+        Assert.Equal(80, PlayerPrefs.GetInt("MiniJogos_PontosTotal"));
+        Play.Run("wait 1", "click 980 595");
+        Assert.Single(Play.Screen().Split('\n'), l => l == "sound bt_next");
+
+        // On the desktop next goes back with no ad asked.
+        Application.platform = RuntimePlatform.LinuxPlayer;
+        PlayerPrefs.SetInt("ad", 0);
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        Play.Run("wait 0.5");
+        Quiz.ChooseLevel(200);
+        Quiz.PlayRound(5);
+        printed = Play.Printed("click 980 595", "wait 0.5");
+        Assert.DoesNotContain("ad requested", printed);
+        Assert.Equal(0, PlayerPrefs.GetInt("ad"));
+        Assert.NotNull(Play.Drawn("bt_menu_difficulty_C"));
     }
 
     [Fact]
@@ -133,7 +161,7 @@ static class Quiz
 
     public static void PlayRound(int right)
     {
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < Manager.nivel.lista_perguntas.Count; i++)
         {
             Answer(i < right);
             Play.Run("click 980 595", "wait 0.4");

@@ -7,9 +7,9 @@ using Xunit;
 public class SlidingTests
 {
     /// <summary>From the difficulty menu, the first easy picture, started.</summary>
-    private static void StartEasyGame(string prefs = null)
+    private static void StartEasyGame(string prefs = null, RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
     {
-        Play.Start("1", prefs);
+        Play.Start("1", prefs, platform: platform);
         Play.Run("wait 3", "click 240 410", "wait 0.5", "click 640 400", "wait 0.1");
     }
 
@@ -146,7 +146,7 @@ public class SlidingTests
     public void Solving_pays_a_new_medal_once_shows_it_then_the_picture_and_an_ad_on_the_way_back()
     {
         var prefs = Play.NewPrefs();
-        StartEasyGame(prefs);
+        StartEasyGame(prefs, RuntimePlatform.Android);
         Solve();
         var screen = Play.Screen();
         Assert.Contains("sound win", screen);
@@ -163,9 +163,12 @@ public class SlidingTests
         Assert.NotNull(Play.Drawn("puzzle_win_easy1"));
         Assert.Contains("texture lb_current_time", screen);
 
+        // On a phone the picture stays while the ad shows: the menu comes on the resume, or 3 s later.
         var printed = Play.Printed("click 80 710", "wait 0.5");
         Assert.Contains("[ad stand-in] ad requested", printed);
         Assert.Equal(1, PlayerPrefs.GetInt("ad"));
+        Assert.Null(Play.Drawn("bt_menu1"));
+        Play.Run("resume", "wait 0.5");
         Assert.NotNull(Play.Drawn("bt_menu1"));
 
         Play.Run("click 240 410", "wait 0.5", "click 640 400", "wait 3");
@@ -176,10 +179,26 @@ public class SlidingTests
         Assert.NotNull(Play.Drawn("puzzle_win_easy1"));
         Assert.Equal(30, PlayerPrefs.GetInt("MiniJogos_PontosTotal"));
 
-        Play.Run("click 80 710", "wait 0.5", "click 240 540", "wait 0.5", "click 640 400", "wait 0.1");
+        Play.Run("click 80 710", "wait 0.5");
+        Assert.Null(Play.Drawn("bt_menu1"));
+        Play.Run("wait 2.6", "click 240 540", "wait 0.5", "click 640 400", "wait 0.1");
         Solve();
         Play.Run("wait 1");
         Assert.Equal(60, PlayerPrefs.GetInt("MiniJogos_PontosTotal"));
+
+        // With no ad, back goes to the menu once; on the desktop with no ad asked.
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Play.Run("click 1000 600", "wait 1", "click 80 710");
+        Assert.Single(Play.Screen().Split('\n'), l => l == "sound bt_back");
+        Application.platform = RuntimePlatform.LinuxPlayer;
+        PlayerPrefs.SetInt("ad", 0);
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        Play.Run("wait 0.5", "click 240 540", "wait 0.5", "click 640 400", "wait 0.1");
+        Solve();
+        printed = Play.Printed("wait 1", "click 1000 600", "wait 1", "click 80 710", "wait 0.5");
+        Assert.DoesNotContain("ad requested", printed);
+        Assert.Equal(0, PlayerPrefs.GetInt("ad"));
+        Assert.NotNull(Play.Drawn("bt_menu1"));
     }
 
     [Fact]
