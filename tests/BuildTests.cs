@@ -17,7 +17,7 @@ public class BuildTests
         Play.Run("wait 3", "click 150 440", "wait 2.5");
     }
 
-    /// <summary>Each piece dragged onto its spot, then the wait for the end popup.</summary>
+    /// <summary>Each piece dragged onto its spot.</summary>
     private static void PlaceAll()
     {
         for (int i = 0; i < 3; i++)
