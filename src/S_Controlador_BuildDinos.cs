@@ -271,13 +271,13 @@ public class S_Controlador_BuildDinos : MonoBehaviour
 		possible_pos_parent.parent = main_parent.transform;
 		
 		
-    	GameObject new_piece = Instantiate(puzzle_prefab) as GameObject;
-		new_piece.transform.parent = main_parent.transform;
+    	GameObject new_puzzle = Instantiate(puzzle_prefab) as GameObject;
+		new_puzzle.transform.parent = main_parent.transform;
 		
-		S_Piece[] thinkers = new_piece.transform.Find("PuzzlePieces").GetComponentsInChildren<S_Piece>();
-		total_pieces = thinkers.Length;
+		S_Piece[] pieces = new_puzzle.transform.Find("PuzzlePieces").GetComponentsInChildren<S_Piece>();
+		total_pieces = pieces.Length;
 		
-    	foreach(S_Piece p in thinkers)
+    	foreach(S_Piece p in pieces)
     	{
 			p.BuildSprite();
 			// Parks pieces far off screen until they are placed in the slider.
@@ -293,7 +293,7 @@ public class S_Controlador_BuildDinos : MonoBehaviour
 		
 		
 		slider_pieces.Clear();
-		slider_pieces.AddRange(thinkers);
+		slider_pieces.AddRange(pieces);
     	Randomize(slider_pieces);
     	
     	//Posiciona as peças no Slider dos pontos correctos
@@ -315,7 +315,7 @@ public class S_Controlador_BuildDinos : MonoBehaviour
     	
     	slider_pieces[0].moveable = true;
     	
-    	new_piece.BroadcastMessage("SetPosition",SendMessageOptions.DontRequireReceiver);
+    	new_puzzle.BroadcastMessage("SetPosition",SendMessageOptions.DontRequireReceiver);
 	}
     
     /// <summary>

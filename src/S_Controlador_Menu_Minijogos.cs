@@ -204,15 +204,15 @@ public class S_Controlador_Menu_Minijogos : MonoBehaviour {
 		RATIOX = Screen.width / 1280f;
 		RATIOY = Screen.height / 800f;
 		
-		float width = 0;
+		float leftover = 0;
 		
 		if (aspectRat >= originAspectRat) { //Horizontal
 			
 			// Fraction of the width left over once a 1.6 area fits the height: for 1920x1080, 1 -
 			// 1.6/1.777 = 0.1, and half of it (0.05 × 1920 = 96 px) is the left offset.
-			width = 1 - (originAspectRat / aspectRat);
+			leftover = 1 - (originAspectRat / aspectRat);
 			
-			aspectCorrect = Camera.main.ViewportToScreenPoint(new Vector3((width / 2), 0, 0));
+			aspectCorrect = Camera.main.ViewportToScreenPoint(new Vector3((leftover / 2), 0, 0));
 			
 			ratioScale = RATIOY;
 			
@@ -220,9 +220,9 @@ public class S_Controlador_Menu_Minijogos : MonoBehaviour {
 			
 			// Fraction of the height left over: for 1024x768, 1 - 1.333/1.6 ≈ 0.167, giving a top
 			// offset of about 0.083 × 768 = 64 px, and ratioScale = 1024/1280 = 0.8.
-			width = 1 - (aspectRat / originAspectRat);
+			leftover = 1 - (aspectRat / originAspectRat);
 			
-			aspectCorrect = Camera.main.ViewportToScreenPoint(new Vector3(0, (width / 2), 0));
+			aspectCorrect = Camera.main.ViewportToScreenPoint(new Vector3(0, (leftover / 2), 0));
 			
 			ratioScale = RATIOX;
 		}

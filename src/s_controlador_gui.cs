@@ -319,8 +319,8 @@ public class s_controlador_gui : MonoBehaviour
 		this.Reset_Menu_Buttons();
 		// param must be an object[] of {state, argument}. The state is unboxed as int and then
 		// cast to Estado_De_Jogo.
-		object[] param2 = (object[]) param;
-		StartCoroutine(manager.SwitchState((Estado_De_Jogo) ((int) param2[0]),param2[1]));
+		object[] args = (object[]) param;
+		StartCoroutine(manager.SwitchState((Estado_De_Jogo) ((int) args[0]),args[1]));
 	}
 	
 	private void OnComplete_LoadLevel(object param){

@@ -150,7 +150,7 @@ public class s_controlador_qna : MonoBehaviour
             texto_niveis = texto_niveis_ES;
         }  
     }
-    #region Server Commiunication
+    #region Server Communication
     IEnumerator Get_Score_Values(string quiz_name, string dificuldade)
     {
         WWWForm form = new WWWForm();

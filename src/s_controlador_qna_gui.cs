@@ -1122,7 +1122,7 @@ public class s_controlador_qna_gui : MonoBehaviour
 		GUI.Label(new Rect(108, 210, lb_game_question.normal.background.width, lb_game_question.normal.background.height + 40), manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].texto, lb_game_question);
 		GUI.Label(new Rect(984, 210, lb_game_num_pergunta.normal.background.width + 40, lb_game_num_pergunta.normal.background.height + 40), (manager.nivel.pergunta_activa + 1) + string.Empty, lb_game_num_pergunta);
 		
-		int skip_vert = 0;
+		int skip_horiz = 0;
 		int spacement = 0;
 
 		if(GUI.Button(backRect.rect, string.Empty, bt_game_back))
@@ -1138,18 +1138,18 @@ public class s_controlador_qna_gui : MonoBehaviour
 		// make room for a second column at x=646.
 		if(manager.nivel.dificuldade > Nivel_QnA.C)
 		{
-			skip_vert = -265;
+			skip_horiz = -265;
 		}
 		
 		
 		bt_game_answer.fontSize = (int)(game_resposta_font_size * s_controlador_qna.DPIRATIO);
 		
-		if(GUI.Button(new Rect(384 + skip_vert, 415, bt_game_answer.normal.background.width, bt_game_answer.normal.background.height), 
+		if(GUI.Button(new Rect(384 + skip_horiz, 415, bt_game_answer.normal.background.width, bt_game_answer.normal.background.height), 
 		              manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[0], bt_game_answer))
 		{
 			manager.Escolheu_Resposta(manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[0]);
 		}
-		if(GUI.Button(new Rect(384 + skip_vert, 496, bt_game_answer.normal.background.width, bt_game_answer.normal.background.height), 
+		if(GUI.Button(new Rect(384 + skip_horiz, 496, bt_game_answer.normal.background.width, bt_game_answer.normal.background.height), 
 		              manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[1], bt_game_answer))
 		{
 			manager.Escolheu_Resposta(manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[1]);
@@ -1166,16 +1166,16 @@ public class s_controlador_qna_gui : MonoBehaviour
 		{
 			// On B the third answer moves to the right column at 646, 415 (119+262+265 = 646,
 			// 578-163 = 415). The fourth then sits below it at 496.
-			skip_vert = 262;
+			skip_horiz = 262;
 			spacement = -163;
 		}
 		else if(manager.nivel.dificuldade == Nivel_QnA.A)
 		{
 			// On A the third answer stays in the left column at 119, 578.
-			skip_vert = 0;
+			skip_horiz = 0;
 			
 		}
-		if(GUI.Button(new Rect(384 + skip_vert, 578 + spacement, bt_game_answer.normal.background.width, bt_game_answer.normal.background.height), 
+		if(GUI.Button(new Rect(384 + skip_horiz, 578 + spacement, bt_game_answer.normal.background.width, bt_game_answer.normal.background.height), 
 		              manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[2], bt_game_answer))
 		{
 			manager.Escolheu_Resposta(manager.nivel.lista_perguntas[manager.nivel.pergunta_activa].respostas[2]);
