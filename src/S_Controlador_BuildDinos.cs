@@ -126,7 +126,7 @@ public class S_Controlador_BuildDinos : MonoBehaviour
 		Camera.main.orthographic = true;
 		// Half-height in world units is screen height over 200, so one world unit spans 100
 		// pixels.
-		Camera.main.orthographicSize =  (float)( Screen.height / 200f);
+		Camera.main.orthographicSize =  Screen.height / 200f;
 		Camera.main.transform.position = Vector3.zero + new Vector3(0,0,-10);
 		Camera.main.transform.rotation = Quaternion.identity;
 		

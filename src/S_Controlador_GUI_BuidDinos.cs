@@ -879,7 +879,7 @@ public class S_Controlador_GUI_BuidDinos : MonoBehaviour {
 		
 			// A pivot of (0, 1) anchors the sprite at its top-left corner, matching the top-left
 			// origin of the GUI coordinates used elsewhere.
-			Sprite mySprite = Sprite.Create((Texture2D) slider, new Rect( 0.0f, 0.0f, slider.width, slider.height ), new Vector2(0.0f, 1));
+			Sprite mySprite = Sprite.Create(slider, new Rect( 0.0f, 0.0f, slider.width, slider.height ), new Vector2(0.0f, 1));
 			
 			SpriteRenderer sr = temp.AddComponent<SpriteRenderer>();
 			sr.sprite = mySprite;
@@ -909,7 +909,7 @@ public class S_Controlador_GUI_BuidDinos : MonoBehaviour {
 			temp = new GameObject("Slider_Selector_GUI");
 			temp.transform.parent = GUI_parent.transform;
 		
-			mySprite = Sprite.Create((Texture2D) slider_select, new Rect(0.0f, 0.0f, slider_select.width, slider_select.height), new Vector2(0.0f, 1));
+			mySprite = Sprite.Create(slider_select, new Rect(0.0f, 0.0f, slider_select.width, slider_select.height), new Vector2(0.0f, 1));
 		
 			sr = temp.AddComponent<SpriteRenderer>();
 			sr.sprite = mySprite;

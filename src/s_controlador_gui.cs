@@ -317,10 +317,9 @@ public class s_controlador_gui : MonoBehaviour
 	private void OnComplete_SwitchState(object param)
 	{
 		this.Reset_Menu_Buttons();
-		// param must be an object[] of {state, argument}. The state is unboxed as int and then
-		// cast to Estado_De_Jogo.
+		// param must be an object[] of {state, argument}.
 		object[] args = (object[]) param;
-		StartCoroutine(manager.SwitchState((Estado_De_Jogo) ((int) args[0]),args[1]));
+		StartCoroutine(manager.SwitchState((Estado_De_Jogo) args[0],args[1]));
 	}
 	
 	private void OnComplete_LoadLevel(object param){
@@ -355,7 +354,7 @@ public class s_controlador_gui : MonoBehaviour
 	{
 		// Every rect below is in virtual units. This matrix offsets by aspectCorrect and scales by
 		// ratioScale to fit the real screen.
-		GUI.matrix = Matrix4x4.TRS(s_controlador_sliding_puzzle.aspectCorrect,Quaternion.identity,new Vector3(s_controlador_sliding_puzzle.ratioScale,s_controlador_sliding_puzzle.ratioScale*1f,1f));
+		GUI.matrix = Matrix4x4.TRS(s_controlador_sliding_puzzle.aspectCorrect,Quaternion.identity,new Vector3(s_controlador_sliding_puzzle.ratioScale,s_controlador_sliding_puzzle.ratioScale,1f));
 		
 		
 		//Desenha splash screens

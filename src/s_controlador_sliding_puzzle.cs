@@ -133,7 +133,7 @@ public class s_controlador_sliding_puzzle : MonoBehaviour
 
         // Integer division here is overwritten by the float ratio computed below.
         aspectRat = Screen.width / Screen.height;
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         aspectRat = (float)Screen.width / (float)Screen.height;
         // Ratios against a 1280x800 reference layout; ratioScale takes the axis that limits the
@@ -236,7 +236,7 @@ public class s_controlador_sliding_puzzle : MonoBehaviour
             my_medal = -1;
 
             // No parameter rebuilds the current level and picture, as used for a restart.
-            if ((object)param == null)
+            if (param == null)
             {
                 playing = false;
                 Destroy_Puzzle();
@@ -462,7 +462,7 @@ public class s_controlador_sliding_puzzle : MonoBehaviour
         }
 
          GameObject background_puzzle = new GameObject("BackPuzzle");
-         SpriteRenderer bg_sprite = background_puzzle.AddComponent<SpriteRenderer>() as SpriteRenderer;
+         SpriteRenderer bg_sprite = background_puzzle.AddComponent<SpriteRenderer>();
          bg_sprite.sprite = Sprite.Create(img_puzzle_background, new Rect(0, 0, img_puzzle_background.width, img_puzzle_background.height), new Vector2(0.5f, 0.5f));
          background_puzzle.transform.localScale = new Vector3(ratioScale, ratioScale, 1f);
          background_puzzle.transform.parent = tile_parent.transform;
