@@ -365,8 +365,7 @@ public class s_controlador_qna : MonoBehaviour
         #endregion
 
         #region Resolution
-        // -1 keeps the device screen from sleeping.
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         RATIOX = Screen.width / 1280f;
         RATIOY = Screen.height / 800f;
 
