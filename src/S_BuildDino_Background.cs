@@ -13,7 +13,7 @@ public class S_BuildDino_Background : MonoBehaviour {
 		SpriteRenderer sr = gameObject.AddComponent<SpriteRenderer>();
 		sr.sprite = bitSprite;
 		// Tints the backdrop orange; alpha stays 1 so it remains opaque.
-		sr.color = new Color(218f/255f,148f/255f,0f,1);;
+		sr.color = new Color(218f/255f,148f/255f,0f,1);
 	}
 	
 	// Update is called once per frame

@@ -246,17 +246,17 @@ public class s_controlador_gui : MonoBehaviour
 		this.menu_hard_bt2_Rect.alpha=0f;
 		this.menu_hard_bt3_Rect.alpha=0f;
 		
-		var e1 = LeanTween.alpha( this.menu_easy_bt1_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
-		var e2 = LeanTween.alpha( this.menu_easy_bt2_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
-		var e3 = LeanTween.alpha( this.menu_easy_bt3_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
+		LeanTween.alpha( this.menu_easy_bt1_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
+		LeanTween.alpha( this.menu_easy_bt2_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
+		LeanTween.alpha( this.menu_easy_bt3_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
 		
-		var n1 = LeanTween.alpha( this.menu_normal_bt1_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
-		var n2 = LeanTween.alpha( this.menu_normal_bt2_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
-		var n3 = LeanTween.alpha( this.menu_normal_bt3_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
+		LeanTween.alpha( this.menu_normal_bt1_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
+		LeanTween.alpha( this.menu_normal_bt2_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
+		LeanTween.alpha( this.menu_normal_bt3_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
 		
-		var h1 = LeanTween.alpha( this.menu_hard_bt1_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
-		var h2 = LeanTween.alpha( this.menu_hard_bt2_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
-		var h3 = LeanTween.alpha( this.menu_hard_bt3_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
+		LeanTween.alpha( this.menu_hard_bt1_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
+		LeanTween.alpha( this.menu_hard_bt2_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
+		LeanTween.alpha( this.menu_hard_bt3_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
 		
 		LeanTween.alpha( this.menu_easy_lb_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);
 		LeanTween.alpha( this.menu_normal_lb_Rect, 1f, 1f).setDelay(UnityEngine.Random.Range(0f,1f)).setEase(LeanTweenType.easeInOutQuad);

@@ -140,7 +140,6 @@ public class s_controlador_qna : MonoBehaviour
         Resources.UnloadUnusedAssets();
         Debug.Log("Collecting...");
         GC.Collect();
-        SystemLanguage language = Application.systemLanguage;
         if (PlayerPrefs.GetInt("languageChanged") == 1)
         {
             texto_niveis = texto_niveis_PT;

@@ -1088,7 +1088,6 @@ public class s_controlador_qna_gui : MonoBehaviour
 			break;
 		case(Nivel_QnA.S):
 			img_logo_game_aux = img_logo_game_S;
-			textToDisplay = string.Empty;
 			if(PlayerPrefs.GetInt("languageChanged") == 1)
 			{
 				textToDisplay = "Pro";
